@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Kept empty; only the singleton base is used.
+/// </summary>
+public class IAPManager : Singleton<IAPManager> {
+
+
+}

@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class SkillHammer : PlayerSkillBase {
+
+	public GameObject hammerPrefab;
+	public Vector3 offset;
+
+
+	protected override void skillReady ()
+	{
+		base.skillReady ();
+	}
+	
+	protected override void skillUsed ()
+	{
+		base.skillUsed ();
+	}
+	
+	public override void applySkill ()
+	{
+		GameObject a = hammerPrefab.requestFromPool(1);
+		a.transform.position = target.transform.position + offset;
+		// The ammo takes the aiming circle's radius, so the stunned area matches the area shown
+		// while aiming.
+		a.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
+		a.GetComponent<Layer> ().dirty = true;
+		a.GetComponent<exSpriteAnimation> ().PlayDefault ();
+		skillUsed();
+	}
+}

@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SkillMeteor : PlayerSkillBase {
+
+	public GameObject meteorPrefab;
+
+	protected override void skillReady ()
+	{
+		base.skillReady ();
+	}
+	
+	protected override void skillUsed ()
+	{
+		base.skillUsed ();
+	}
+	
+	public override void applySkill ()
+	{
+		GameObject a = meteorPrefab.requestFromPool(1);
+
+		a.GetComponent<SkillHammerAmmo> ().transform.position = target.transform.position;
+		// Uses the aiming circle's radius as the impact area.
+		a.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
+		skillUsed();
+	}
+}
