@@ -12,7 +12,7 @@ public class EnemyAutoChangeElement : MonoBehaviour {
     {
         // When hit by an element this enemy is strong against, it switches to that element's
         // strong element.
-        if(e.element.getElementStatus(element) == ElementWeakness.STRONG)
+        if(e.element.getElementStatus(element) == ElementStatus.STRONG)
         {
             e.element = element.getStrongElement();
         }

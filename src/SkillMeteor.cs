@@ -18,7 +18,7 @@ public class SkillMeteor : PlayerSkillBase {
 	{
 		GameObject a = meteorPrefab.requestFromPool(1);
 
-		a.GetComponent<SkillHammerAmmo> ().transform.position = target.transform.position;
+		a.GetComponent<SkillMeteorAmmo> ().targetPos = target.transform.position;
 		// Uses the aiming circle's radius as the impact area.
 		a.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
 		skillUsed();

@@ -10,6 +10,7 @@ public class SpecialAmmoBase : AmmoBase {
 		base.Start ();
 		// Saved level, 1 if never stored; read once per object.
 		level = PlayerPrefs.GetInt (parameterKey, 1);
+		calculateStat ();
 	}
 
 	virtual protected void calculateStat () {

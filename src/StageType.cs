@@ -1,0 +1,8 @@
+/// <summary>
+/// Kind of stage: a normal story stage or a challenge stage.
+/// </summary>
+public enum StageType
+{
+    NORMAL,
+    CHALLENGE,
+}

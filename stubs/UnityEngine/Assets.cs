@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine's plain assets and audio: TextAsset, ScriptableObject, AudioClip, AudioSource (no sound, just state).
+using System;
+
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+		public TextAsset(string text) { this.text = text; }
+		public string text { get; private set; }
+	}
+
+	public class ScriptableObject : Object
+	{
+		public static T CreateInstance<T>() where T : ScriptableObject => (T)CreateInstance(typeof(T));
+		public static ScriptableObject CreateInstance(Type type) => (ScriptableObject)Activator.CreateInstance(type, true);
+	}
+
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public bool isPlaying { get; private set; }
+		public void Play() => isPlaying = clip != null;
+		public void PlayDelayed(float delay) => Play();
+		public void Stop() => isPlaying = false;
+	}
+}

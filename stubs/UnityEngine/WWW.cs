@@ -1,0 +1,31 @@
+// Stand-in for the Unity engine's WWW (a real HTTP GET on a background task) and the coroutine yield types.
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+	public class WWW
+	{
+		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		readonly Task<string> task;
+		public WWW(string url) { task = Task.Run(() => client.GetStringAsync(url)); }
+		public bool isDone => task.IsCompleted;
+		public string text => task.Status == TaskStatus.RanToCompletion ? task.Result : "";
+		public string error => !task.IsCompleted || task.Status == TaskStatus.RanToCompletion ? null : task.Exception?.GetBaseException().Message ?? "canceled";
+	}
+
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float seconds;
+		public WaitForSeconds(float seconds) { this.seconds = seconds; }
+	}
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal bool done;
+		internal Coroutine waitFor;
+	}
+}
