@@ -50,7 +50,7 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 		{
 			if(_ownerCell == null || _ownerCell.tower != gameObject)
 			{
-				foreach(Cell c in Singleton<CellManager>.instance.cells)
+				foreach(Cell c in Singleton<CellManager>.instance.cells ?? new Cell[0, 0])
 				{
 					if(c != null && c.tower == gameObject)
 						_ownerCell = c;
@@ -161,7 +161,8 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 
 	/// <summary>
 	/// count special ammo of the timer's prefab aimed at inRangeEnemy[0]; their damage is the
-	/// prefab's (SpecialAmmoBase levels it). Null when there is no target.
+	/// prefab's, levelled by SpecialAmmoBase from the save key of the adjacency row (parameterKey).
+	/// Null when there is no target.
 	/// </summary>
 	protected GameObject[] fireSpecial(SpecialAmmoTimer timer, int count)
 	{
@@ -171,6 +172,9 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 		for(int i = 0; i < count; ++i)
 		{
 			ammos[i] = spawnAmmo(timer.prefab, inRangeEnemy[0]);
+			SpecialAmmoBase special = ammos[i].GetComponent<SpecialAmmoBase>();
+			if(special && !string.IsNullOrEmpty(timer.data.key))
+				special.parameterKey = timer.data.key;
 		}
 		return ammos;
 	}

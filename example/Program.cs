@@ -1,0 +1,78 @@
+// The host's part: loads a scene and plays host lines (wait, tap/down/move/up TARGET, screen, pref KEY N) from SCRIPT or stdin.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+
+public static class Program
+{
+	public static void registerScenes()
+	{
+		Host.registerScene("DefenseScene", DefenseScene.build);
+		Host.registerScene("MainMenu", MainMenu.build);
+		Host.registerScene("Help", MainMenu.buildHelp);
+	}
+
+	/// <summary>dotnet run --project example -- SCENE [SCRIPT] [mapData=FILE waveData=FILE bgName=.. stageName=.. difficulty=N]</summary>
+	static int Main(string[] args)
+	{
+		if (args.Length == 0)
+		{
+			Console.Error.WriteLine("usage: Example SCENE [SCRIPT] [key=value ...]");
+			return 2;
+		}
+		registerScenes();
+		foreach (string[] kv in args.Skip(1).Where(a => a.Contains('=')).Select(a => a.Split('=', 2)))
+			DefenseScene.options[kv[0]] = kv[1];
+		string script = args.Skip(1).FirstOrDefault(a => !a.Contains('='));
+		Host.loadScene(args[0]);
+		TextReader input = script != null ? File.OpenText(script) : Console.In;
+		for (string line; (line = input.ReadLine()) != null;)
+		{
+			string[] w = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+			if (w.Length == 0 || w[0].StartsWith("#"))
+				continue;
+			Console.WriteLine("> " + line.Trim());
+			switch (w[0])
+			{
+				case "wait": Host.run(float.Parse(w[1])); break;
+				case "screen": Host.dump().ForEach(Console.WriteLine); status(); break;
+				case "pref": PlayerPrefs.SetInt(w[1], int.Parse(w[2])); break;
+				case "tap": if (pointer(w, true)) pointer(w, false); break;
+				case "down": case "move": pointer(w, true); break;
+				case "up": pointer(w, false); break;
+				default: Console.WriteLine("unknown line: " + line); break;
+			}
+		}
+		return 0;
+	}
+
+	static void status()
+	{
+		StageManager s = StageManager.instance;
+		if (s != null)
+			Console.WriteLine("life " + s.life + ", mana " + s.money + ", score " + s.gameScore.getData + ", gold " + (s.stageGold + s.goldRunnerGold) + ", crystal " + s.dragonCrystal + ", enemies " + EnemyManager.instance.enemies.Count);
+	}
+
+	/// <summary>Puts the pointer on the target (X Y screen pixels, or an object's centre) and runs one frame.</summary>
+	static bool pointer(string[] w, bool pressed)
+	{
+		Vector3 p;
+		if (w.Length > 2 && float.TryParse(w[1], out float x) && float.TryParse(w[2], out float y))
+			p = new Vector3(x, y, 0f);
+		else
+		{
+			string name = string.Join(" ", w.Skip(1));
+			GameObject g = GameObject.Find(name);
+			if (g == null)
+			{
+				Console.WriteLine("no object " + name);
+				return false;
+			}
+			p = Camera.main.WorldToScreenPoint(g.transform.position);
+		}
+		Host.setPointer(p, pressed);
+		Host.step(1f / 30f);
+		return true;
+	}
+}
