@@ -171,7 +171,8 @@ namespace UnityEngine
 			foreach (Routine r in routines.ToArray())
 			{
 				if (r.handle.done || r.frame == frame) continue;
-				if (r.www != null) { if (!r.www.isDone) continue; r.www = null; }
+				// Frames run faster than real time here, so a coroutine waiting on a request waits for its reply.
+				if (r.www != null) { r.www.finish(); r.www = null; }
 				if (clock < r.resumeAt - 1e-6) continue;
 				if (r.handle.waitFor != null) { if (!r.handle.waitFor.done) continue; r.handle.waitFor = null; }
 				advance(r);
