@@ -38,9 +38,9 @@ public static class Program
 				case "wait": Host.run(float.Parse(w[1])); break;
 				case "screen": Host.dump().ForEach(Console.WriteLine); status(); break;
 				case "pref": PlayerPrefs.SetInt(w[1], int.Parse(w[2])); break;
-				case "tap": if (pointer(w, true)) pointer(w, false); break;
-				case "down": case "move": pointer(w, true); break;
-				case "up": pointer(w, false); break;
+				case "tap": if (pointer(target(w), true)) pointer(target(w), false); break;
+				case "down": case "move": pointer(target(w), true); break;
+				case "up": pointer(target(w), false); break;
 				default: Console.WriteLine("unknown line: " + line); break;
 			}
 		}
@@ -54,15 +54,17 @@ public static class Program
 			Console.WriteLine("life " + s.life + ", mana " + s.money + ", score " + s.gameScore.getData + ", gold " + (s.stageGold + s.goldRunnerGold) + ", crystal " + s.dragonCrystal + ", enemies " + EnemyManager.instance.enemies.Count);
 	}
 
+	static string target(string[] w) => string.Join(" ", w.Skip(1));
+
 	/// <summary>Puts the pointer on the target (X Y screen pixels, or an object's centre) and runs one frame.</summary>
-	static bool pointer(string[] w, bool pressed)
+	public static bool pointer(string name, bool pressed)
 	{
 		Vector3 p;
-		if (w.Length > 2 && float.TryParse(w[1], out float x) && float.TryParse(w[2], out float y))
+		string[] w = name.Split(' ');
+		if (w.Length == 2 && float.TryParse(w[0], out float x) && float.TryParse(w[1], out float y))
 			p = new Vector3(x, y, 0f);
 		else
 		{
-			string name = string.Join(" ", w.Skip(1));
 			GameObject g = GameObject.Find(name);
 			if (g == null)
 			{
