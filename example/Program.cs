@@ -37,7 +37,8 @@ public static class Program
 			{
 				case "wait": Host.run(float.Parse(w[1])); break;
 				case "screen": Host.dump().ForEach(Console.WriteLine); status(); break;
-				case "pref": PlayerPrefs.SetInt(w[1], int.Parse(w[2])); break;
+				// Only what playing earns (skill charges, upgrade points and levels); purchases stay unpaid.
+				case "pref": if (w[1].StartsWith("item_") || w[1].StartsWith("upgrade")) PlayerPrefs.SetInt(w[1], int.Parse(w[2])); else Console.WriteLine("pref: not a skill charge or upgrade"); break;
 				case "tap": if (pointer(target(w), true)) pointer(target(w), false); break;
 				case "down": case "move": pointer(target(w), true); break;
 				case "up": pointer(target(w), false); break;
