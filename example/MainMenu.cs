@@ -15,7 +15,6 @@ public static class MainMenu
 		update.GetComponent<UpdateApp>().versionText = version.GetComponent<Version>();
 		update.GetComponent<UpdateApp>().updateStatus = text("updateStatus", null, "", 760f, 70f);
 
-		make("BottomButtonHolder", null, typeof(BottomButtonHolder));
 		string[][] bottom = { new[] { "help", "Help", "200" }, new[] { "archivement", "", "480" }, new[] { "shop", "ShopScene", "760" } };
 		foreach (string[] b in bottom)
 		{
@@ -30,6 +29,8 @@ public static class MainMenu
 				go.targetScene = b[1];
 			}
 		}
+		// After the buttons, so their UI has read its place before the holder moves them.
+		make("BottomButtonHolder", null, typeof(BottomButtonHolder));
 		button("ToRedeemSceneButton", null, 80f, 600f, -10f).gameObject.AddComponent<ToRedeemSceneButton>();
 		button("ToMainMenu", null, 80f, 540f, -10f).gameObject.AddComponent<ToMainMenu>();
 		toStageSelectScreen play = button("toStageSelectScreen", null, 480f, 320f, -10f).gameObject.AddComponent<toStageSelectScreen>();

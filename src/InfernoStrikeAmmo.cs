@@ -53,6 +53,11 @@ public class InfernoStrikeAmmo : SpecialAmmoBase {
 	void OnEnable () {
 		base.OnEnable ();
 		inRange.Clear ();
+		// A pooled copy ticks again: Start does not run a second time.
+		if (timer != null) {
+			timer.reset ();
+			Singleton<TimerEvent>.instance.addOnComplete (timer);
+		}
 	}
 
 	public override void endMove () {
@@ -62,7 +67,7 @@ public class InfernoStrikeAmmo : SpecialAmmoBase {
 			onApplyDamage ();
 		}
 
-		// Stops the repeating timer; it is not added back in OnEnable.
+		// Stops the repeating timer until the next use.
 		Singleton<TimerEvent>.instance.removeOnComplete (timer);
 	}
 }
