@@ -52,7 +52,7 @@ public static class Program
 	{
 		StageManager s = StageManager.instance;
 		if (s != null)
-			Console.WriteLine("life " + s.life + ", mana " + s.money + ", score " + s.gameScore.getData + ", gold " + (s.stageGold + s.goldRunnerGold) + ", crystal " + s.dragonCrystal + ", enemies " + EnemyManager.instance.enemies.Count);
+			Console.WriteLine("life " + s.life + ", mana " + s.money + ", score " + s.gameScore.getData + ", gold " + s.stageGold + ", runner gold " + s.goldRunnerGold + ", crystal " + s.dragonCrystal + ", enemies " + EnemyManager.instance.enemies.Count);
 	}
 
 	static string target(string[] w) => string.Join(" ", w.Skip(1));
