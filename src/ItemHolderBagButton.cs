@@ -2,11 +2,10 @@ using UnityEngine;
 
 /// <summary>
 /// The item bag holding the player-skill buttons. It remembers the skill waiting for its target
-/// (selected, cleared when used) and counts the skills used this stage; each change is logged.
+/// (selected, cleared when used); each change is logged.
 /// </summary>
 public class ItemHolderBagButton : MonoBehaviour {
 	public PlayerSkillBase selected;
-	public int usedCount = 0;
 
 	public void skillClicked (PlayerSkillBase skill) {
 		selected = skill;
@@ -14,7 +13,6 @@ public class ItemHolderBagButton : MonoBehaviour {
 	}
 
 	public void skillUsed () {
-		usedCount++;
 		Debug.Log ("Skill used: " + (selected != null ? selected.name : "?"));
 		selected = null;
 	}

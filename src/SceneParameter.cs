@@ -30,9 +30,4 @@ public class SceneParameter : Singleton<SceneParameter>
         string value;
         return values.TryGetValue(key, out value) ? int.Parse(value) : defaultValue;
     }
-
-    public void setInt(string key, int value)
-    {
-        values[key] = value.ToString();
-    }
 }

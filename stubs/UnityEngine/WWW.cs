@@ -10,7 +10,6 @@ namespace UnityEngine
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		readonly Task<string> task;
 		public WWW(string url) { task = Task.Run(() => client.GetStringAsync(url)); }
-		public bool isDone => task.IsCompleted;
 		internal void finish() { try { task.Wait(); } catch (AggregateException) { } }
 		public string text => task.Status == TaskStatus.RanToCompletion ? task.Result : "";
 		public string error => !task.IsCompleted || task.Status == TaskStatus.RanToCompletion ? null : task.Exception?.GetBaseException().Message ?? "canceled";
