@@ -202,5 +202,21 @@ public class CombatTests
 		shot.GetComponent<NoMoveAmmoMovement>().targetPos = GameObject.Find("Cell_0_6").transform.position;
 		Play.wait(0.2f);
 		Assert.Equal(hp, first.hp);
+
+		// A reused InfernoStrike burns again every second while it lies there.
+		first.applyEffect(new StunEffect(30f, 9));
+		first.maxHp = first.hp = 1e6f;
+		for (int use = 0; use < 2; use++)
+		{
+			GameObject fire = special("InfernoStrikeAmmo").requestFromPool();
+			fire.transform.position = first.transform.position;
+			fire.GetComponent<StraightAmmoMovement>().targetPos = first.transform.position;
+			fire.GetComponent<StraightAmmoMovement>().afterTime = 3f;
+			hp = first.hp;
+			Play.wait(2.5f);
+			Assert.True(first.hp < hp, "use " + use + " should tick before it ends");
+			Play.wait(1f);
+			Assert.False(fire.activeSelf);
+		}
 	}
 }
