@@ -58,7 +58,7 @@ public static class Build
 		tex(name);
 		exSprite s = g.get<exSprite>();
 		s.SetSprite(atlas, atlas.GetIndexByName(name), true);
-		s.width = s.height = width;
+		s.width = width;
 		return s;
 	}
 

@@ -45,7 +45,7 @@ public class AmmoBase : MonoBehaviour {
 	protected virtual void addTarget (GameObject collide, GameObject target) {
 		if ((bool)target && collide == target) {
 			doDamage ();
-			Singleton<Pool>.instance.release (gameObject);
+			gameObject.releaseToPool ();
 		}
 	}
 

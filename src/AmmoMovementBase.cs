@@ -41,7 +41,7 @@ public class AmmoMovementBase : MonoBehaviour {
 			ammo.doDamage ();
 		else
 			ammo.endMove ();
-		Singleton<Pool>.instance.release (gameObject);
+		gameObject.releaseToPool ();
 	}
 
 	protected virtual void OnDisable () {

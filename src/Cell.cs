@@ -20,11 +20,6 @@ public class Cell : MonoBehaviour {
         get { return tower != null ? tower.GetComponent<TowerBase>() : null; }
     }
 
-    void Awake () {
-        // Each copy of a cell prefab gets its own list.
-        blockedPath = new List<char>(blockedPath);
-    }
-
     void Start () {
         MouseListener mouse = GetComponent<MouseListener>();
         if (mouse != null) {

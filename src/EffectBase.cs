@@ -34,4 +34,31 @@ public class EffectBase {
 
     public virtual void hostDied(ref EffectData e) {
     }
+
+    /// <summary>
+    /// Takes sprite from the pool at host and sets it following host.
+    /// </summary>
+    public void attachSprite(GameObject host) {
+        GameObject prefab = getEffectPrefab();
+        if (prefab == null) {
+            return;
+        }
+        sprite = prefab.requestFromPool();
+        sprite.transform.position = host.transform.position;
+        anim = sprite.GetComponent<exSpriteAnimation>();
+        EffectSprite follow = sprite.GetComponent<EffectSprite>();
+        if (follow != null) {
+            follow.target = host;
+        }
+    }
+
+    /// <summary>
+    /// Gives sprite back to the pool.
+    /// </summary>
+    public void releaseSprite() {
+        if (sprite != null && Singleton<Pool>.instance != null) {
+            sprite.releaseToPool();
+        }
+        sprite = null;
+    }
 }

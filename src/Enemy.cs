@@ -26,7 +26,7 @@ public class Enemy : MonoBehaviour, EffectImplementable {
     public event Action<Enemy> onRemove;
 
     public float speed = 60f;
-    public float hpPerLevel = 10f;
+    const float hpPerLevel = 10f;
     public float defense;
     public float resistance;
     public bool isInvisible;
@@ -70,7 +70,6 @@ public class Enemy : MonoBehaviour, EffectImplementable {
         anim = GetComponent<exSpriteAnimation>();
         dirSprite = GetComponent<Auto4DirSprite>();
         sortY = GetComponent<LayerAutoSortY>();
-        effects = new List<EffectBase>();
         effectData = new EffectData(defense, resistance, spr != null ? spr.offset : Vector2.zero);
         effectData.owner = this;
     }
@@ -94,7 +93,7 @@ public class Enemy : MonoBehaviour, EffectImplementable {
             em.enemies.Remove(this);
         }
         foreach (EffectBase eff in effects.ToArray()) {
-            releaseSprite(eff);
+            eff.releaseSprite();
         }
         effects.Clear();
     }
@@ -273,13 +272,13 @@ public class Enemy : MonoBehaviour, EffectImplementable {
         foreach (EffectBase eff in effects.ToArray()) {
             eff.hostDied(ref effectData);
             eff.onRemoved();
-            releaseSprite(eff);
+            eff.releaseSprite();
         }
         effects.Clear();
         if (onRemove != null) {
             onRemove(this);
         }
-        Singleton<Pool>.instance.release(gameObject);
+        gameObject.releaseToPool();
     }
 
     /// <summary>
@@ -298,15 +297,7 @@ public class Enemy : MonoBehaviour, EffectImplementable {
             removeEffect(same);
         }
         effects.Add(effect);
-        GameObject prefab = effect.getEffectPrefab();
-        if (prefab != null) {
-            effect.sprite = prefab.requestFromPool();
-            effect.anim = effect.sprite.GetComponent<exSpriteAnimation>();
-            EffectSprite follow = effect.sprite.GetComponent<EffectSprite>();
-            if (follow != null) {
-                follow.target = gameObject;
-            }
-        }
+        effect.attachSprite(gameObject);
         effect.onEffectAdded(this);
         return true;
     }
@@ -314,14 +305,7 @@ public class Enemy : MonoBehaviour, EffectImplementable {
     public void removeEffect (EffectBase effect) {
         if (effects.Remove(effect)) {
             effect.onRemoved();
-            releaseSprite(effect);
+            effect.releaseSprite();
         }
-    }
-
-    void releaseSprite (EffectBase effect) {
-        if (effect.sprite != null && Singleton<Pool>.instance != null) {
-            Singleton<Pool>.instance.release(effect.sprite);
-        }
-        effect.sprite = null;
     }
 }

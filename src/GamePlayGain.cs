@@ -11,8 +11,8 @@ public class GamePlayGain : MonoBehaviour {
 		GEM
 	}
 
-	public float lifeTime = 1f;
-	public float riseSpeed = 40f;
+	const float lifeTime = 1f;
+	const float riseSpeed = 40f;
 	private float timer;
 
 	public void setData (int amount, Vector3 pos, GAIN_TYPE type) {
@@ -25,7 +25,7 @@ public class GamePlayGain : MonoBehaviour {
 		timer += Time.deltaTime;
 		transform.position += new Vector3 (0f, riseSpeed * Time.deltaTime, 0f);
 		if (timer >= lifeTime) {
-			Singleton<Pool>.instance.release (gameObject);
+			gameObject.releaseToPool ();
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -11,7 +12,7 @@ using UnityEngine;
 /// </summary>
 public class InputManager : Singleton<InputManager> {
 	public bool panEnabled = true;
-	public float panThreshold = 10f;
+	const float panThreshold = 10f;
 
 	private List<MouseListener> pressed = new List<MouseListener> ();
 	private HashSet<MouseListener> outside = new HashSet<MouseListener> ();
@@ -47,14 +48,7 @@ public class InputManager : Singleton<InputManager> {
 			MouseListener l = c.GetComponent<MouseListener> ();
 			if (l != null && l.enabled && !found.Contains (l)) found.Add (l);
 		}
-		List<MouseListener> sorted = new List<MouseListener> ();
-		foreach (MouseListener l in found) {
-			float b = bias (l);
-			int i = sorted.Count;
-			while (i > 0 && bias (sorted [i - 1]) > b) i--;
-			sorted.Insert (i, l);
-		}
-		return sorted;
+		return found.OrderBy (bias).ToList ();
 	}
 
 	static float bias (MouseListener l) {

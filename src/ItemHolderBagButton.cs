@@ -5,7 +5,7 @@ using UnityEngine;
 /// (selected, cleared when used); each change is logged.
 /// </summary>
 public class ItemHolderBagButton : MonoBehaviour {
-	public PlayerSkillBase selected;
+	PlayerSkillBase selected;
 
 	public void skillClicked (PlayerSkillBase skill) {
 		selected = skill;

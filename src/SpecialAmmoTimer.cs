@@ -9,25 +9,23 @@ using UnityEngine;
 public class SpecialAmmoTimer
 {
 	public TowerAdjacencyData data;
-	public string ammoName;
-	public GameObject prefab;
-	public float period;
-	public TowerBase owner;
 	public TowerBase partner;
-	public bool isFusion;
 	public bool ready;
+	float period;
 	TimerEventData tick;
 
 	public SpecialAmmoTimer(TowerAdjacencyData data, TowerBase owner, TowerBase partner)
 	{
 		this.data = data;
-		this.owner = owner;
 		this.partner = partner;
-		ammoName = data.ammoName;
-		prefab = data.prefabAmmo;
-		isFusion = data.element1 == data.element2;
 		period = data.timer / (isFusion ? owner.itemData.fusionSpeedMultiplier : owner.itemData.hybridSpeedMultiplier);
 	}
+
+	public string ammoName { get { return data.ammoName; } }
+
+	public GameObject prefab { get { return data.prefabAmmo; } }
+
+	public bool isFusion { get { return data.element1 == data.element2; } }
 
 	public void start()
 	{

@@ -29,7 +29,8 @@ public class StageManager : Singleton<StageManager> {
     public StageType stageType = StageType.NORMAL;
     public float stageDifficultyMultiplier = 1f;
 
-    public float waveRestTime = 5f;
+    const float waveRestTime = 5f;
+    static readonly float[] byDifficulty = { 0.8f, 1f, 1.3f, 1.7f };
 
     public GameObject gainItemPrefab;
     public GameObject AudioPrefab;
@@ -95,7 +96,6 @@ public class StageManager : Singleton<StageManager> {
     /// EASY 0.8, NORMAL 1, HARD 1.3, HELL 1.7, times the stage's own multiplier.
     /// </summary>
     public float getDifficultyMultiplier () {
-        float[] byDifficulty = { 0.8f, 1f, 1.3f, 1.7f };
         return byDifficulty[Mathf.Clamp((int)difficulty, 0, byDifficulty.Length - 1)] * stageDifficultyMultiplier;
     }
 

@@ -128,9 +128,6 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 		StraightAmmoMovement straight = ammo.GetComponent<StraightAmmoMovement>();
 		if(straight)
 			straight.target = target.gameObject;
-		NoMoveAmmoMovement noMove = ammo.GetComponent<NoMoveAmmoMovement>();
-		if(noMove)
-			noMove.targetPos = ammo.transform.position;
 		AreaAmmoMovement area = ammo.GetComponent<AreaAmmoMovement>();
 		if(area)
 			area.targetPos = target.transform.position;
@@ -275,16 +272,7 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 			removeEffect(same);
 		}
 		effects.Add(effect);
-		GameObject prefab = effect.getEffectPrefab();
-		if(prefab != null)
-		{
-			effect.sprite = prefab.requestFromPool();
-			effect.sprite.transform.position = transform.position;
-			EffectSprite follow = effect.sprite.GetComponent<EffectSprite>();
-			if(follow)
-				follow.target = gameObject;
-			effect.anim = effect.sprite.GetComponent<exSpriteAnimation>();
-		}
+		effect.attachSprite(gameObject);
 		effect.onEffectAdded(this);
 		return true;
 	}
@@ -294,9 +282,7 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 		if(!effects.Remove(effect))
 			return;
 		effect.onRemoved();
-		if(effect.sprite)
-			effect.sprite.releaseToPool();
-		effect.sprite = null;
+		effect.releaseSprite();
 	}
 
 	public void moveToCell(Cell c)

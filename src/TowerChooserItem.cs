@@ -11,8 +11,8 @@ public class TowerChooserItem : MonoBehaviour
 {
 	public GameObject towerPrefab;
 	public float price = 10f;
-	public float buildTime = 1f;
-	public int maxLevel = 5;
+	const float buildTime = 1f;
+	const int maxLevel = 5;
 	public SpriteFont priceText;
 	public TowerChooser parentChooser;
 

@@ -4,11 +4,9 @@ using UnityEngine;
 
 public class ChallengePadHolder : MonoBehaviour
 {
-    public string layerName;
-
+    /// <summary>Nothing is drawn, so there is no layer to put the panel on.</summary>
     public void setLayer(string name)
     {
-        layerName = name;
     }
 
     public void changeStage(string stage, bool challenge)

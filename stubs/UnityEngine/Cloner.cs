@@ -13,14 +13,8 @@ namespace UnityEngine
 	/// </summary>
 	internal static class Cloner
 	{
-		internal static Object instantiate(Object original)
-		{
-			if (original is Component c) return (Object)map(c.gameObject)[c];
-			if (original is GameObject g) return (GameObject)map(g)[g];
-			Object o = (Object)copyPlain(original, null);
-			o.id = Object.newId(); o.destroyed = false; o._name = original._name + "(Clone)";
-			return o;
-		}
+		/// <summary>The scripts instantiate GameObjects only.</summary>
+		internal static Object instantiate(Object original) => map((GameObject)original)[original];
 
 		static Dictionary<Object, Object> map(GameObject root)
 		{
@@ -76,7 +70,7 @@ namespace UnityEngine
 			switch (v)
 			{
 				case null: return null;
-				case Object o: return m != null && m.TryGetValue(o, out Object n) ? n : o;
+				case Object o: return m.TryGetValue(o, out Object n) ? n : o;
 				case Delegate _: return null;
 				case string _: return v;
 				case Array a:

@@ -36,7 +36,7 @@ namespace UnityEngine
 		{
 			MethodInfo m = find(b.GetType(), name, argc);
 			if (m == null) return;
-			try { m.Invoke(b, m.GetParameters().Length == 0 ? null : new[] { arg }); }
+			try { m.Invoke(b, argc == 0 || m.GetParameters().Length == 0 ? null : new[] { arg }); }
 			catch (TargetInvocationException e) { Host.write("Exception in " + b.GetType().Name + "." + name + ": " + e.InnerException, true); }
 		}
 
@@ -145,21 +145,19 @@ namespace UnityEngine
 		// ---- coroutines ----
 		internal class Routine
 		{
-			public MonoBehaviour owner; public Coroutine handle;
-			public Stack<IEnumerator> stack = new Stack<IEnumerator>();
+			public MonoBehaviour owner; public Coroutine handle; public IEnumerator body;
 			public double resumeAt; public WWW www; public int frame = Engine.frame;
 		}
 
 		internal static Coroutine startCoroutine(MonoBehaviour owner, IEnumerator e)
 		{
-			var r = new Routine { owner = owner, handle = new Coroutine() };
+			var r = new Routine { owner = owner, handle = new Coroutine(), body = e };
 			if (!owner.gameObject.activeInHierarchy)
 			{
 				Host.write("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!", true);
 				r.handle.done = true;
 				return r.handle;
 			}
-			r.stack.Push(e);
 			advance(r);
 			if (!r.handle.done) routines.Add(r);
 			return r.handle;
@@ -174,27 +172,20 @@ namespace UnityEngine
 				// Frames run faster than real time here, so a coroutine waiting on a request waits for its reply.
 				if (r.www != null) { r.www.finish(); r.www = null; }
 				if (clock < r.resumeAt - 1e-6) continue;
-				if (r.handle.waitFor != null) { if (!r.handle.waitFor.done) continue; r.handle.waitFor = null; }
 				advance(r);
 			}
 			routines.RemoveAll(r => r.handle.done);
 		}
 
+		/// <summary>Runs the body to its next yield: null (next frame), WaitForSeconds or WWW, the only ones the scripts yield.</summary>
 		static void advance(Routine r)
 		{
-			while (!r.handle.done)
-			{
-				bool more;
-				try { more = r.stack.Peek().MoveNext(); }
-				catch (Exception e) { Host.write("Exception in coroutine of " + r.owner.GetType().Name + ": " + e, true); r.handle.done = true; return; }
-				if (!more) { r.stack.Pop(); if (r.stack.Count == 0) r.handle.done = true; continue; }
-				object y = r.stack.Peek().Current;
-				if (y is IEnumerator nested) { r.stack.Push(nested); continue; }
-				if (y is WaitForSeconds w) r.resumeAt = clock + w.seconds;
-				else if (y is WWW www) r.www = www;
-				else if (y is Coroutine c) r.handle.waitFor = c;
-				return;
-			}
+			bool more;
+			try { more = r.body.MoveNext(); }
+			catch (Exception e) { Host.write("Exception in coroutine of " + r.owner.GetType().Name + ": " + e, true); more = false; }
+			if (!more) r.handle.done = true;
+			else if (r.body.Current is WaitForSeconds w) r.resumeAt = clock + w.seconds;
+			else if (r.body.Current is WWW www) r.www = www;
 		}
 	}
 }

@@ -11,7 +11,6 @@ namespace UnityEngine
 		bool _activeSelf = true;
 		public Transform transform { get; private set; }
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			_name = name;
@@ -47,8 +46,7 @@ namespace UnityEngine
 		public Component AddComponent(Type type)
 		{
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-				foreach (Type t in new[] { r.m_Type0, r.m_Type1, r.m_Type2 })
-					if (t != null && !t.IsAbstract && GetComponent(t) == null) AddComponent(t);
+				if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
 			var c = (Component)Activator.CreateInstance(type, true);
 			attach(c);
 			Engine.requestWake(c);
@@ -86,12 +84,10 @@ namespace UnityEngine
 			foreach (Transform c in t.children) collect(c, list, includeInactive);
 		}
 
-		public void SendMessage(string methodName) => send(methodName, null, 0);
-		public void SendMessage(string methodName, object value) => send(methodName, value, 1);
-		void send(string methodName, object value, int argc)
+		public void SendMessage(string methodName)
 		{
 			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour m && !c.destroyed) Engine.call(m, methodName, value, argc);
+				if (c is MonoBehaviour m && !c.destroyed) Engine.call(m, methodName);
 		}
 
 		/// <summary>An active object by name, or by path ("a/b", "/root/child").</summary>

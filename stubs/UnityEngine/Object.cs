@@ -8,8 +8,7 @@ namespace UnityEngine
 	public class Object
 	{
 		static int nextId;
-		[NonSerialized] internal int id = newId();
-		internal static int newId() => ++nextId;
+		[NonSerialized] internal int id = ++nextId;
 		[NonSerialized] internal bool destroyed;
 		internal string _name;
 

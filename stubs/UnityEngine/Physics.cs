@@ -17,10 +17,9 @@ namespace UnityEngine
 	public class SphereCollider : Collider
 	{
 		public float radius = 0.5f;
-		public Vector3 center;
 		internal override Shape shape()
 		{
-			Vector3 s = transform.lossyScale, p = transform.position + Vector3.Scale(s, center);
+			Vector3 s = transform.lossyScale, p = transform.position;
 			return new Shape { x = p.x, y = p.y, r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)) };
 		}
 	}
@@ -28,10 +27,9 @@ namespace UnityEngine
 	public class BoxCollider : Collider
 	{
 		public Vector3 size = Vector3.one;
-		public Vector3 center;
 		internal override Shape shape()
 		{
-			Vector3 s = transform.lossyScale, p = transform.position + Vector3.Scale(s, center);
+			Vector3 s = transform.lossyScale, p = transform.position;
 			return new Shape { x = p.x, y = p.y, r = -1, hx = Math.Abs(size.x * s.x) / 2, hy = Math.Abs(size.y * s.y) / 2 };
 		}
 	}

@@ -16,7 +16,6 @@ namespace UnityEngine
 				if (!ownMaterial) { _material = _material == null ? new Material() : new Material { _name = _material._name, mainTexture = _material.mainTexture }; ownMaterial = true; }
 				return _material;
 			}
-			set { _material = value; ownMaterial = true; }
 		}
 		internal string mainTextureName => _material != null && _material.mainTexture != null ? _material.mainTexture.name : null;
 	}

@@ -17,9 +17,9 @@ namespace UnityEngine
 			if (Host.resources.TryGetValue(path, out Object o) && type.IsInstanceOfType(o)) return o;
 			string dir = Path.Combine(Host.resourcesDir, Path.GetDirectoryName(path) ?? "");
 			if (!Directory.Exists(dir)) return null;
-			string file = Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
-				.FirstOrDefault(f => string.Equals(Path.GetFileNameWithoutExtension(f), Path.GetFileName(path), StringComparison.OrdinalIgnoreCase) && fromFile(f, type) != null);
-			return file == null ? null : fromFile(file, type);
+			return Directory.GetFiles(dir).OrderBy(f => f, StringComparer.Ordinal)
+				.Where(f => string.Equals(Path.GetFileNameWithoutExtension(f), Path.GetFileName(path), StringComparison.OrdinalIgnoreCase))
+				.Select(f => fromFile(f, type)).FirstOrDefault(o => o != null);
 		}
 
 		public static Object[] LoadAll(string path, Type type)

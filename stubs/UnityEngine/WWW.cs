@@ -15,17 +15,14 @@ namespace UnityEngine
 		public string error => !task.IsCompleted || task.Status == TaskStatus.RanToCompletion ? null : task.Exception?.GetBaseException().Message ?? "canceled";
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal bool done;
-		internal Coroutine waitFor;
 	}
 }

@@ -5,11 +5,9 @@ using UnityEngine;
 public class exSprite : MonoBehaviour
 {
     public exAtlas atlas;
-    public int index = -1;
     public string spriteName = string.Empty;
     public Vector2 scale = new Vector2(1f, 1f);
     public float width;
-    public float height;
     public Vector2 offset;
     public Color color = new Color(1f, 1f, 1f, 1f);
     public bool isHFlipped;
@@ -23,7 +21,6 @@ public class exSprite : MonoBehaviour
     public void SetSprite(exAtlas _atlas, int _index, bool _useTextureOffset)
     {
         atlas = _atlas;
-        index = _index;
         spriteName = _atlas.elements[_index].name;
     }
 }

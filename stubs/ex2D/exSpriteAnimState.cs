@@ -1,7 +1,6 @@
 // Stand-in for the ex2D sprite plug-in's exSpriteAnimState (no plug-in here): one playing of a clip.
 public class exSpriteAnimState
 {
-    public string name;
     public exSpriteAnimClip clip;
     public float time;
     public float speed = 1f;
@@ -9,6 +8,5 @@ public class exSpriteAnimState
     public exSpriteAnimState(exSpriteAnimClip _clip)
     {
         clip = _clip;
-        name = _clip.name;
     }
 }

@@ -1,7 +1,5 @@
 // Jobs 4 (neighbouring towers combine) and 5 (enemy abilities), then the effect, timer and pool rules they rest on.
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,20 +7,8 @@ using Xunit;
 public class CombatTests
 {
 	/// <summary>The stage with one wave of "SPAWNPOINT ENEMY LEVEL ELEMENT" sets, one enemy each, 0.5 s apart; mana to spare.</summary>
-	static void stage(params string[] sets)
-	{
-		string path = Path.Combine(Path.GetTempPath(), "combat-" + Guid.NewGuid().ToString("N") + ".txt");
-		File.WriteAllText(path, "!9999\t100\t1\n" + string.Concat(sets.Select(s => "1\t" + s.Replace(' ', '\t') + "\t0.5\t1\t15\t1\t0\n")));
-		Play.load("DefenseScene", "waveData=" + path);
-		File.Delete(path);
-	}
-
-	static void build(string cell, string kind)
-	{
-		Play.tap(cell);
-		Play.tap(kind + "Item(Clone)");
-		Play.tap(kind + "Item(Clone)");
-	}
+	static void stage(params string[] sets) =>
+		Play.load("DefenseScene", Play.waves("!9999\t100\t1\n" + string.Concat(sets.Select(s => "1\t" + s.Replace(' ', '\t') + "\t0.5\t1\t15\t1\t0\n"))));
 
 	static Enemy enemy(int set, int point) => Play.find<Enemy>("Wave 1 Set " + set + " Point " + point + " Num 0");
 
@@ -50,8 +36,8 @@ public class CombatTests
 	public void neighbouringTowersFireTheirSpecialAmmo(string first, string second, string shown)
 	{
 		stage("0 Slime 100 NON_ELEMENT", "0 Slime 100 NON_ELEMENT");
-		build("Cell_6_1", first);
-		build("Cell_7_1", second);
+		Play.build("Cell_6_1", first);
+		Play.build("Cell_7_1", second);
 		HashSet<string> seen = new HashSet<string>();
 		HashSet<Enemy> watched = new HashSet<Enemy>();
 		float strongest = 0f;
@@ -102,10 +88,10 @@ public class CombatTests
 	public void stunnerAndFreezerLockNearbyTowersAndTapsShortenIt()
 	{
 		stage("0 Stunner 100 NON_ELEMENT", "1 Freezer 100 NON_ELEMENT");
-		build("Cell_6_1", "Wood");
-		build("Cell_5_2", "Wood");
-		build("Cell_6_5", "Wood");
-		build("Cell_5_4", "Wood");
+		Play.build("Cell_6_1", "Wood");
+		Play.build("Cell_5_2", "Wood");
+		Play.build("Cell_6_5", "Wood");
+		Play.build("Cell_5_4", "Wood");
 		Play.wait(16.7f);
 		string[] locks = { "TowerEarthStunEffect(Clone) (614, 498)", "TowerEarthStunEffect(Clone) (524, 409)",
 			"TowerIceFreezeEffect(Clone) (614, 142)", "TowerIceFreezeEffect(Clone) (524, 231)" };
@@ -125,7 +111,7 @@ public class CombatTests
 	public void higherPriorityOrImmunityRefusesAnEffectAndChaosBlowTriesUntilOneIsTaken()
 	{
 		stage("0 Slime 100 NON_ELEMENT");
-		build("Cell_6_1", "Wood");
+		Play.build("Cell_6_1", "Wood");
 		Play.wait(11f);
 		Enemy e = enemy(0, 0);
 		TowerBase t = Play.find<TowerBase>("WoodTower(Clone)");

@@ -32,6 +32,22 @@ public static class Play
 		Program.pointer(target, false);
 	}
 
+	/// <summary>Taps the cell, then the chooser's KIND item twice: confirm, build.</summary>
+	public static void build(string cell, string kind)
+	{
+		tap(cell);
+		tap(kind + "Item(Clone)");
+		tap(kind + "Item(Clone)");
+	}
+
+	/// <summary>A wave script in a temp file, as the waveData option.</summary>
+	public static string waves(string script)
+	{
+		string path = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N") + ".txt");
+		File.WriteAllText(path, script);
+		return "waveData=" + path;
+	}
+
 	public static void wait(float seconds) => Host.run(seconds);
 
 	public static T find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();

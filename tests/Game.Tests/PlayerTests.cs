@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -35,13 +34,6 @@ public class PlayerTests
 	}
 
 	static List<Enemy> enemies => EnemyManager.instance.enemies.ToList();
-
-	static void build(string cell, string item)
-	{
-		Play.tap(cell);
-		Play.tap(item + "(Clone)");
-		Play.tap(item + "(Clone)");
-	}
 
 	[Fact]
 	public void skillsStrikeTheEnemiesWhereAimed()
@@ -81,8 +73,8 @@ public class PlayerTests
 	public void skillsOnTheStageRaiseLifeBuffAndSwapTowers()
 	{
 		StageManager sm = stage(2);
-		build("Cell_2_2", "FireItem");
-		build("Cell_7_2", "IceItem");
+		Play.build("Cell_2_2", "Fire");
+		Play.build("Cell_7_2", "Ice");
 		GameObject fire = GameObject.Find("Cell_2_2").GetComponent<Cell>().tower;
 		Play.tap("SkillLifeUp");
 		Play.tap("480 320");
@@ -123,7 +115,7 @@ public class PlayerTests
 	public void tappingAnotherSkillCancelsTheWaitingOne()
 	{
 		stage(1);
-		build("Cell_2_2", "FireItem");
+		Play.build("Cell_2_2", "Fire");
 		Play.tap("SkillMeteor");
 		Play.tap("SkillHammer");
 		Assert.True(Play.shown("SkillMeteor (920, 456) SkillMeteorNormal"));
@@ -141,12 +133,7 @@ public class PlayerTests
 		Assert.True(Play.shown("SkillTeleport (920, 146) SkillTeleportNormal"));
 	}
 
-	static string waves(string lines)
-	{
-		string f = Path.GetTempFileName();
-		File.WriteAllText(f, "!60\t100\t1\n" + lines.Replace(' ', '\t').Replace('|', '\n') + "\n");
-		return "waveData=" + f;
-	}
+	static string waves(string lines) => Play.waves("!60\t100\t1\n" + lines.Replace(' ', '\t').Replace('|', '\n') + "\n");
 
 	[Fact]
 	public void holySwordChargesArmsAndStrikesTheNearest()
@@ -203,7 +190,7 @@ public class PlayerTests
 	public void winSummaryCountsUpAndLeaves()
 	{
 		StageManager sm = stage(0, waves("1 0 Slime 1 WOOD 1 1 15 3 0"));
-		build("Cell_8_1", "FireItem");
+		Play.build("Cell_8_1", "Fire");
 		for (int i = 0; i < 200 && !sm.isEnded; i++)
 			Play.wait(0.1f);
 		Play.wait(3.5f);

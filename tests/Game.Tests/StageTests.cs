@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -10,20 +9,9 @@ public class StageTests
 	static StageManager sm => Singleton<StageManager>.instance;
 	static Cell cell(int x, int y) => cm.cells[y, x];
 
-	static void build(string cellName, string item)
-	{
-		Play.tap(cellName);
-		Play.tap(item + "Item(Clone)");
-		Play.tap(item + "Item(Clone)");
-	}
-
-	/// <summary>A wave script in a temp file, handed over as the waveData option (extra options follow).</summary>
-	static void load(string waves, params string[] options)
-	{
-		string path = Path.Combine(Path.GetTempPath(), "stage-tests-" + Guid.NewGuid().ToString("N") + ".txt");
-		File.WriteAllText(path, waves.Replace("|", "\t"));
-		Play.load("DefenseScene", options.Append("waveData=" + path).ToArray());
-	}
+	/// <summary>DefenseScene with this wave script ("|" for tab) and the other options.</summary>
+	static void load(string waves, params string[] options) =>
+		Play.load("DefenseScene", options.Append(Play.waves(waves.Replace("|", "\t"))).ToArray());
 
 	static bool waitFor(Func<bool> done, float seconds)
 	{
@@ -95,7 +83,7 @@ public class StageTests
 	public void towerKillPaysManaScoreAndPopup()
 	{
 		Play.load("DefenseScene");
-		build("Cell_2_2", "Fire");
+		Play.build("Cell_2_2", "Fire");
 		Assert.True(waitFor(() => Play.shown("+3 gold"), 40f));
 		Assert.True(sm.money > 50f);
 		Assert.Equal(16, sm.gameScore.getData);
@@ -107,7 +95,7 @@ public class StageTests
 	public void invisibleEnemyNeedsForceTower(string tower, bool hit)
 	{
 		load("!60|0|1\n1|0|Ghost|1|NON_ELEMENT|1|1|15|5|0\n");
-		build("Cell_2_2", tower);
+		Play.build("Cell_2_2", tower);
 		Play.wait(30f);
 		Assert.Equal(hit ? 20 : 19, sm.life);
 		Assert.Equal(hit ? 8 : 0, sm.gameScore.getData);
@@ -121,17 +109,17 @@ public class StageTests
 		Assert.Null(cm.getNextCell(cell(0, 0)));
 		Assert.Equal(cell(3, 2), cm.getNextCell(cell(4, 2)));
 		Assert.Equal(cell(4, 2), cm.getNextCell(cell(5, 2)));
-		build("Cell_2_2", "Ice");
+		Play.build("Cell_2_2", "Ice");
 		Assert.Equal(cell(4, 3), cm.getNextCell(cell(4, 2)));
 		Assert.Equal(cell(4, 2), cm.getNextCell(cell(4, 1)));
 		Assert.True(cm.prepareTryPath(cell(4, 2)));
-		build("Cell_4_2", "Ice");
+		Play.build("Cell_4_2", "Ice");
 		Assert.Equal(CellType.NONE, cell(4, 2).type);
 		Assert.Equal(cell(5, 3), cm.getNextCell(cell(5, 2)));
 		Assert.Equal(cell(3, 1), cm.getNextCell(cell(4, 1)));
 		Assert.Equal(30f, sm.money);
 		Assert.False(cm.prepareTryPath(cell(2, 3)));
-		build("Cell_2_3", "Wood");
+		Play.build("Cell_2_3", "Wood");
 		Assert.Contains("Build refused: it would block every path", Host.log);
 		Assert.Null(cell(2, 3).tower);
 		Assert.Equal(CellType.PATH, cell(2, 3).type);
