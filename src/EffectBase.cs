@@ -36,6 +36,24 @@ public class EffectBase {
     }
 
     /// <summary>
+    /// Puts effect in a host's list: a same-named effect of higher priority refuses it, a lower or
+    /// equal one is replaced.
+    /// </summary>
+    public static bool addTo(System.Collections.Generic.List<EffectBase> effects, EffectBase effect, EffectImplementable host) {
+        EffectBase same = effects.Find(e => e.getEffectName() == effect.getEffectName());
+        if (same != null) {
+            if (same.getEffectPriority() > effect.getEffectPriority()) {
+                return false;
+            }
+            host.removeEffect(same);
+        }
+        effects.Add(effect);
+        effect.attachSprite(((Component)host).gameObject);
+        effect.onEffectAdded(host);
+        return true;
+    }
+
+    /// <summary>
     /// Takes sprite from the pool at host and sets it following host.
     /// </summary>
     public void attachSprite(GameObject host) {

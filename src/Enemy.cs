@@ -286,20 +286,7 @@ public class Enemy : MonoBehaviour, EffectImplementable {
     /// is replaced.
     /// </summary>
     public bool applyEffect (EffectBase effect) {
-        if (destroyed) {
-            return false;
-        }
-        EffectBase same = effects.Find(obj => obj.getEffectName() == effect.getEffectName());
-        if (same != null) {
-            if (same.getEffectPriority() > effect.getEffectPriority()) {
-                return false;
-            }
-            removeEffect(same);
-        }
-        effects.Add(effect);
-        effect.attachSprite(gameObject);
-        effect.onEffectAdded(this);
-        return true;
+        return !destroyed && EffectBase.addTo(effects, effect, this);
     }
 
     public void removeEffect (EffectBase effect) {

@@ -261,20 +261,7 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 	/// </summary>
 	public bool applyEffect(EffectBase effect)
 	{
-		string name = effect.getEffectName();
-		if(itemData.immune.Contains(name))
-			return false;
-		EffectBase same = effects.Find(e => e.getEffectName() == name);
-		if(same != null)
-		{
-			if(same.getEffectPriority() > effect.getEffectPriority())
-				return false;
-			removeEffect(same);
-		}
-		effects.Add(effect);
-		effect.attachSprite(gameObject);
-		effect.onEffectAdded(this);
-		return true;
+		return !itemData.immune.Contains(effect.getEffectName()) && EffectBase.addTo(effects, effect, this);
 	}
 
 	public void removeEffect(EffectBase effect)
