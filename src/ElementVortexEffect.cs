@@ -3,6 +3,7 @@ using UnityEngine;
 public class ElementVortexEffect : EffectBase {
     bool removed = false;
     float percent;
+    Enemy enemy;
 
     /// <summary>
     /// The constructor without an enemy only runs the timer and never hooks any damage event.
@@ -18,6 +19,13 @@ public class ElementVortexEffect : EffectBase {
 
         Singleton<TimerEvent>.instance.addOnComplete(new TimerEventData(time, onTimerEnd, false, true, true));
         enemy.onTakeDamage += HandleEnemyonTakeDamage;
+        this.enemy = enemy;
+    }
+
+    public override void onRemoved() {
+        if (enemy != null) {
+            enemy.onTakeDamage -= HandleEnemyonTakeDamage;
+        }
     }
 
     void HandleEnemyonTakeDamage (Enemy e, ref float damage, float damageBeforeElement, Element element) {

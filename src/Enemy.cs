@@ -93,6 +93,7 @@ public class Enemy : MonoBehaviour, EffectImplementable {
             em.enemies.Remove(this);
         }
         foreach (EffectBase eff in effects.ToArray()) {
+            eff.onRemoved();
             eff.releaseSprite();
         }
         effects.Clear();

@@ -62,12 +62,16 @@ public class EnemyTransformer : MonoBehaviour {
 
     private void delayTransform(Enemy e, ref EffectData effectData)
     {
-        timerData = new TimerEventData(animationTime, () =>
+        // Only one pending transform at a time, so HandleEonRemove can cancel it.
+        if (timerData == null)
         {
-            this.Transform(GetComponent<Enemy>() );
-        }, false, true, true);
+            timerData = new TimerEventData(animationTime, () =>
+            {
+                this.Transform(GetComponent<Enemy>() );
+            }, false, true, true);
 
-        TimerEvent.instance.addOnComplete(timerData);
+            TimerEvent.instance.addOnComplete(timerData);
+        }
 
         effectData.animationName = animationName;
     }
@@ -78,16 +82,15 @@ public class EnemyTransformer : MonoBehaviour {
         if (transformEvery > 0)
         {
             timer += timerChanged;
-            // Once the timer passes transformEvery it stays past it, so a new timer is queued
-            // every update until the transform runs.
+            // Once the timer passes transformEvery it stays past it; delayTransform queues one
+            // timer only.
             if (timer > transformEvery)
             {
                 delayTransform(e, ref effectData);
             }
         }
 
-        // Each update below the hp threshold also queues a timer; only the last timerData is kept
-        // for cancelling.
+        // Below the hp threshold the transform is queued as well.
         if(e.hp / e.maxHp < transformWhenHpPercent)
         {
             delayTransform(e, ref effectData);

@@ -35,9 +35,8 @@ public class ShopItem {
 		this.currentNumItem = numLeft;
 		this.goldPrice = goldPrice;
 		this.crystalPrice = crystalPrice;
-		// Stored in hundredths and truncated by the int cast, e.g. 0.99 becomes 99 and 1.5 becomes
-		// 150.
-		this.inAppPrice = (int)(inAppPrice*100);
+		// Stored in hundredths, rounded, e.g. 4.99 becomes 499 and 1.5 becomes 150.
+		this.inAppPrice = Mathf.RoundToInt(inAppPrice*100);
 		this.maxStoreItem = maxStoreItem;
         this.description = ("item.description." + inGameKey).fromStringTable();
 	}

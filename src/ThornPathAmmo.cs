@@ -16,7 +16,7 @@ public class ThornPathAmmo : SpecialAmmoBase {
 
 	void Start () {
 		base.Start ();
-		// Repeating timer registered once; endMove does not remove it.
+		// Repeating timer created once in Start, since pooled reuse does not run Start again.
 		timer = new TimerEventData (damageEvery, onApplyDamage, true, true, false);
 		Singleton<TimerEvent>.instance.addOnComplete (timer);
 	}
@@ -53,6 +53,11 @@ public class ThornPathAmmo : SpecialAmmoBase {
 	void OnEnable () {
 		base.OnEnable ();
 		inRange.Clear ();
+		// A pooled copy ticks again: Start does not run a second time.
+		if (timer != null) {
+			timer.reset ();
+			Singleton<TimerEvent>.instance.addOnComplete (timer);
+		}
 	}
 
 	public override void endMove () {
@@ -60,5 +65,8 @@ public class ThornPathAmmo : SpecialAmmoBase {
 		if (timer.counter > 0.1f) {
 			onApplyDamage ();
 		}
+
+		// Stops the repeating timer until the next use.
+		Singleton<TimerEvent>.instance.removeOnComplete (timer);
 	}
 }

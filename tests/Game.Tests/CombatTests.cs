@@ -60,14 +60,16 @@ public class CombatTests
 	{
 		stage("0 Healer 10 NON_ELEMENT", "0 Slime 10 NON_ELEMENT", "0 Spawner 10 NON_ELEMENT",
 			"1 Regener 10 NON_ELEMENT", "1 SpeedUp 10 NON_ELEMENT", "1 Chameleon 10 ICE", "1 Transformer 10 NON_ELEMENT",
-			"1 GoldRunner 10 NON_ELEMENT", "1 CrystalGain 10 NON_ELEMENT");
-		Play.wait(13f);
-		Enemy slime = enemy(1, 0), regener = enemy(0, 1), speedUp = enemy(1, 1), chameleon = enemy(2, 1), transformer = enemy(3, 1);
-		foreach (Enemy e in new[] { slime, regener, speedUp, transformer })
+			"1 GoldRunner 10 NON_ELEMENT", "1 CrystalGain 10 NON_ELEMENT", "1 Transformer 10 NON_ELEMENT");
+		Play.wait(13.5f);
+		Enemy slime = enemy(1, 0), regener = enemy(0, 1), speedUp = enemy(1, 1), chameleon = enemy(2, 1), transformer = enemy(3, 1), killed = enemy(6, 1);
+		foreach (Enemy e in new[] { slime, regener, speedUp, transformer, killed })
 			e.applyDamage(48f, Element.FORCE, true);
 		chameleon.applyDamage(1f, Element.FIRE, true);
 		enemy(4, 1).applyDamage(1000f, Element.FORCE, true);
 		enemy(5, 1).applyDamage(1000f, Element.FORCE, true);
+		Play.wait(0.2f);
+		killed.applyDamage(1000f, Element.FORCE, true);
 		Vector3 from = speedUp.transform.position;
 		Play.wait(1f);
 		Assert.True(Vector3.Distance(from, speedUp.transform.position) > 80f, "speed change: hp 32/80 adds 48 to speed 50");
@@ -108,7 +110,7 @@ public class CombatTests
 	}
 
 	[Fact]
-	public void higherPriorityOrImmunityRefusesAnEffectAndChaosBlowTriesUntilOneIsTaken()
+	public void higherPriorityOrImmunityRefusesAnEffectVortexLastsItsTimeAndChaosBlowTriesUntilOneIsTaken()
 	{
 		stage("0 Slime 100 NON_ELEMENT");
 		Play.build("Cell_6_1", "Wood");
@@ -119,6 +121,14 @@ public class CombatTests
 		Assert.False(e.applyEffect(new StunEffect(9f, 1)));
 		Assert.True(e.applyEffect(new StunEffect(9f, 2)));
 		Assert.Equal(new[] { "StunEffect(Clone)" }, marks(e));
+		e.element = Element.ICE;
+		Assert.True(e.applyEffect(new ElementVortexEffect(1f, 0.5f, e)));
+		float hp = e.hp;
+		e.applyDamage(10f, Element.WOOD, true);
+		Play.wait(1f);
+		e.applyDamage(10f, Element.WOOD, true);
+		Assert.Equal(15f, hp - e.hp, 3);
+		e.element = Element.NON_ELEMENT;
 		Assert.True(t.applyEffect(new StunEffect(9f, 1)));
 		Assert.False(t.applyEffect(new StunEffect(9f, 0)));
 		t.itemData.immune.Add("TOWERFREEZE");
@@ -189,20 +199,30 @@ public class CombatTests
 		Play.wait(0.2f);
 		Assert.Equal(hp, first.hp);
 
-		// A reused InfernoStrike burns again every second while it lies there.
+		// A reused InfernoStrike or ThornPath ticks again every second while it lies there, and a released one hurts nobody.
 		first.applyEffect(new StunEffect(30f, 9));
+		first.applyEffect(new BurnEffect(0f, 30f, 9));
+		first.applyEffect(new PoisonEffect(0f, 30f, 9));
 		first.maxHp = first.hp = 1e6f;
-		for (int use = 0; use < 2; use++)
-		{
-			GameObject fire = special("InfernoStrikeAmmo").requestFromPool();
-			fire.transform.position = first.transform.position;
-			fire.GetComponent<StraightAmmoMovement>().targetPos = first.transform.position;
-			fire.GetComponent<StraightAmmoMovement>().afterTime = 3f;
-			hp = first.hp;
-			Play.wait(2.5f);
-			Assert.True(first.hp < hp, "use " + use + " should tick before it ends");
-			Play.wait(1f);
-			Assert.False(fire.activeSelf);
-		}
+		foreach (string name in new[] { "InfernoStrikeAmmo", "ThornPathAmmo" })
+			for (int use = 0; use < 2; use++)
+			{
+				GameObject area = special(name).requestFromPool();
+				area.transform.position = first.transform.position;
+				AmmoMovementBase move = area.GetComponent<AmmoMovementBase>();
+				move.afterTime = 3f;
+				if (move is StraightAmmoMovement straight)
+					straight.targetPos = first.transform.position;
+				else
+					move.target = first.gameObject;
+				hp = first.hp;
+				Play.wait(2.5f);
+				Assert.True(first.hp < hp, name + " use " + use + " should tick before it ends");
+				Play.wait(0.7f);
+				Assert.False(area.activeSelf);
+				hp = first.hp;
+				Play.wait(1.5f);
+				Assert.Equal(hp, first.hp);
+			}
 	}
 }

@@ -132,10 +132,10 @@ public class MenuTests : IDisposable
 		engine(960, 640, atlas("shop", "meteorIcon")).gameObject.AddComponent<Pool>();
 		GameObject icon = new GameObject("icon");
 		icon.AddComponent<exSprite>();
-		ShopItem item = new ShopItem("meteor", "meteorIcon", "N/A", icon, 2, 100, 5, 0.99f, 9);
+		ShopItem item = new ShopItem("meteor", "meteorIcon", "N/A", icon, 2, 100, 5, 4.99f, 9);
 		Assert.Equal(("Meteor", "Drops a meteor that damages every enemy where it lands.", ""), (item.inGameName, item.description, item.inAppKey));
 		Assert.Equal("meteorIcon", icon.GetComponent<exSprite>().spriteName);
-		Assert.Equal(99, item.inAppPrice);
+		Assert.Equal(499, item.inAppPrice);
 		item.setIsEquipped("FIRE", true);
 		Assert.True(item.getIsEquipped("FIRE"));
 		Assert.False(item.getIsEquipped("EARTH"));
