@@ -31,7 +31,7 @@ public static class DefenseScene
 		make("BG", null, typeof(NewSprite));
 		make("CancelSelect", null, typeof(CancelSelect)).tappable(4000f, 4000f, 100f);
 		make("playerSkillMouseListener", null, typeof(PlayerSkillMouseListener)).tappable(4000f, 4000f, -100f);
-		make("holySwordMouseListener", null, typeof(HolySwordMouseListener)).tappable(4000f, 4000f, -120f);
+		make("holySwordMouseListener", null, typeof(HolySwordMouseListener)).tappable(1f, 1f, -120f); // sized by updateSize
 		make("waveRestTime", null).sprite("waveRestBg", 300f).gameObject.screen(480f, 400f);
 		text("waveRestTimeText", null, "", 480f, 400f);
 
@@ -64,7 +64,7 @@ public static class DefenseScene
 			sm.effectPrefabs.Add(fx);
 		}
 		enemies();
-		sm.towerChooser = towers(m.GetComponent<TowerManager>());
+		sm.towerChooser = towers();
 		skills();
 		sm.summaryWin = summaryWin();
 		sm.summaryLose = summaryLose();
@@ -73,35 +73,39 @@ public static class DefenseScene
 
 	static GameObject crash;
 
-	/// <summary>Plain ammo, special ammo (twelve kinds, one per neighbouring pair) and the six towers with the chooser ring.</summary>
-	static TowerChooser towers(TowerManager tm)
+	/// <summary>Plain ammo, the twelve special ammo prefabs (TowerManager's table finds them by name) and the six towers with the chooser ring.</summary>
+	static TowerChooser towers()
 	{
 		crash = oneShot("Crash");
 		Element[] elements = { Element.FIRE, Element.ICE, Element.WOOD, Element.EARTH, Element.GOLD, Element.FORCE };
 		Type[] kinds = { typeof(FireTower), typeof(TowerBase), typeof(TowerBase), typeof(EarthTower), typeof(GoldTower), typeof(ForceTower) };
 		Type[] shots = { typeof(FireAmmo), typeof(AmmoBase), typeof(AmmoBase), typeof(EarthAmmo), typeof(GoldAmmo), typeof(AmmoBase) };
-		object[][] pairs = {
-			new object[] { Element.FIRE, Element.FIRE, "InfernoStrikeAmmo", typeof(InfernoStrikeAmmo), typeof(StraightAmmoMovement) },
-			new object[] { Element.FIRE, Element.ICE, "PyroBlastAmmo", typeof(PyroBlastAmmo), typeof(AreaAmmoMovement) },
-			new object[] { Element.EARTH, Element.EARTH, "GaiaWrathAmmo", typeof(GaiaWrathAmmo), typeof(NoMoveAmmoMovement) },
-			new object[] { Element.EARTH, Element.FIRE, "CrimsonRockAmmo", typeof(CrimsonRockAmmo), typeof(AreaAmmoMovement) },
-			new object[] { Element.FORCE, Element.FORCE, "ElementVortexAmmo", typeof(SpecialAmmoBase), typeof(StraightAmmoMovement) },
-			new object[] { Element.FORCE, Element.GOLD, "ChaosBlowAmmo", typeof(ChaosBlowAmmo), typeof(StraightAmmoMovement) },
-			new object[] { Element.GOLD, Element.GOLD, "PhilosopherStoneAmmo", typeof(SpecialAmmoBase), typeof(StraightAmmoMovement) },
-			new object[] { Element.GOLD, Element.WOOD, "MegaBombAmmo", typeof(MegaBombAmmo), typeof(AreaAmmoMovement) },
-			new object[] { Element.ICE, Element.ICE, "IceLanceAmmo", typeof(IceLanceAmmo), typeof(StraightAmmoMovement) },
-			new object[] { Element.ICE, Element.EARTH, "CrystalNovaAmmo", typeof(CrystalNovaAmmo), typeof(AreaAmmoMovement) },
-			new object[] { Element.WOOD, Element.WOOD, "DeadlyIvyAmmo", typeof(DeadlyIvyAmmo), typeof(AreaAmmoMovement) },
-			new object[] { Element.WOOD, Element.FORCE, "ThornPathAmmo", typeof(ThornPathAmmo), typeof(AreaAmmoMovement) } };
-		foreach (object[] p in pairs)
+		object[][] specials = {
+			new object[] { "InfernoStrikeAmmo", typeof(InfernoStrikeAmmo), typeof(StraightAmmoMovement) },
+			new object[] { "PyroBlastAmmo", typeof(PyroBlastAmmo), typeof(AreaAmmoMovement) },
+			new object[] { "GaiaWrathAmmo", typeof(GaiaWrathAmmo), typeof(NoMoveAmmoMovement) },
+			new object[] { "CrimsonRockAmmo", typeof(CrimsonRockAmmo), typeof(AreaAmmoMovement) },
+			new object[] { "ElementVortexAmmo", typeof(SpecialAmmoBase), typeof(StraightAmmoMovement) },
+			new object[] { "ChaosBlowAmmo", typeof(ChaosBlowAmmo), typeof(StraightAmmoMovement) },
+			new object[] { "PhilosopherStoneAmmo", typeof(SpecialAmmoBase), typeof(StraightAmmoMovement) },
+			new object[] { "MegaBombAmmo", typeof(MegaBombAmmo), typeof(AreaAmmoMovement) },
+			new object[] { "IceLanceAmmo", typeof(IceLanceAmmo), typeof(StraightAmmoMovement) },
+			new object[] { "CrystalNovaAmmo", typeof(CrystalNovaAmmo), typeof(AreaAmmoMovement) },
+			new object[] { "DeadlyIvyAmmo", typeof(DeadlyIvyAmmo), typeof(AreaAmmoMovement) },
+			new object[] { "ThornPathAmmo", typeof(ThornPathAmmo), typeof(AreaAmmoMovement) } };
+		foreach (object[] p in specials)
 		{
-			GameObject a = ammo((string)p[2], (Type)p[3], (Type)p[4], 80f);
+			GameObject a = ammo((string)p[0], (Type)p[1], (Type)p[2], 80f);
 			SpecialAmmoBase s = a.GetComponent<SpecialAmmoBase>();
-			s.parameterKey = "level_" + p[2];
+			s.parameterKey = "level_" + p[0];
 			s.baseDamage = s.damage = 60f;
-			if ((string)p[2] == "ThornPathAmmo")
-				a.GetComponent<AmmoMovementBase>().afterTime = 3f;
-			tm.adjacencyData.Add(new TowerAdjacencyData((Element)p[0], (Element)p[1], a, 6f, (string)p[2], "", false));
+			if (s is InfernoStrikeAmmo inferno) { inferno.burnChance = 0.3f; inferno.burnDuration = 3f; inferno.burnDamagePerSec = 10f; }
+			if (s is GaiaWrathAmmo gaia) { gaia.stunChance = 0.5f; gaia.stunTime = 1.5f; }
+			if (s is CrimsonRockAmmo rock) { rock.stunChance = 0.3f; rock.stunTime = 1f; }
+			if (s is MegaBombAmmo bomb) bomb.doubleMoneyChance = 0.5f;
+			if (s is CrystalNovaAmmo nova) { nova.freezeChance = 0.5f; nova.freezeTime = 2f; }
+			if (s is ThornPathAmmo thorn) { thorn.poisonChance = 0.5f; thorn.poisonDuration = 3f; thorn.poisonDamagePerSec = 5f; a.GetComponent<AmmoMovementBase>().afterTime = 3f; }
+			Host.registerResource("prefab/Ammo/" + p[0], a);
 		}
 
 		GameObject ring = make("TowerChooser", null);
@@ -198,6 +202,13 @@ public static class DefenseScene
 		transformer.transformWhenHpPercent = 0.5f;
 		transformer.animationName = "Transform";
 		transformer.animationTime = 0.5f;
+		// The heavy kinds take a share off each hit (defense) and off each effect's chance (resistance).
+		foreach (string heavy in new[] { "Golem", "Dragon", "CrystalGain" })
+		{
+			Enemy e = ((GameObject)Resources.Load("prefab/Enemy/" + heavy)).GetComponent<Enemy>();
+			e.defense = 0.3f;
+			e.resistance = 0.5f;
+		}
 	}
 
 	/// <summary>The item bag with the eight player skills, and the holy sword button with its three swords.</summary>

@@ -16,7 +16,7 @@ public class HolySwordMouseListener : Singleton<HolySwordMouseListener> {
 	}
 
 	/// <summary>
-	/// Sizes the collider to the visible pinch-zoom area so a tap anywhere registers.
+	/// Sizes the collider to the visible pinch-zoom area, centred on it, so a tap anywhere registers.
 	/// </summary>
 	public void updateSize () {
 		var pinch = Singleton<PinchZoom>.instance;
@@ -29,7 +29,7 @@ public class HolySwordMouseListener : Singleton<HolySwordMouseListener> {
 			height,
 			GetComponent<BoxCollider> ().size.z
 		);
-		transform.position = Vector3.zero;
+		transform.position = (topLeft + bottomRight) / 2;
 	}
 
 	public void switchEnable () {

@@ -46,7 +46,8 @@ public class InputManager : Singleton<InputManager> {
 		List<MouseListener> found = new List<MouseListener> ();
 		foreach (Collider c in Physics.OverlapSphere (world, 0f)) {
 			MouseListener l = c.GetComponent<MouseListener> ();
-			if (l != null && l.enabled && !found.Contains (l)) found.Add (l);
+			if (l != null && l.enabled && !found.Contains (l))
+				found.Add (l);
 		}
 		return found.OrderBy (bias).ToList ();
 	}
@@ -66,37 +67,47 @@ public class InputManager : Singleton<InputManager> {
 		foreach (MouseListener l in listenersAt (world)) {
 			pressed.Add (l);
 			l.mouseDown (world);
-			if (l.blocked) break;
+			if (l.blocked)
+				break;
 		}
 	}
 
 	void hold (Vector3 screen) {
-		if (screen == lastScreen) return;
+		if (screen == lastScreen)
+			return;
 		PinchZoom pinch = PinchZoom.instance;
 		if (!panning && panEnabled && pinch != null && pinch.enable
 			&& Vector3.Distance (screen, startScreen) > panThreshold) {
 			panning = true;
 			if (!cancelled) {
 				cancelled = true;
-				foreach (MouseListener l in pressed) if (l != null) l.cancel ();
+				foreach (MouseListener l in pressed) {
+					if (l != null)
+						l.cancel ();
+				}
 			}
 			lastScreen = startScreen;
 		}
 		if (panning) {
-			if (pinch != null) pinch.pan (toWorld (screen) - toWorld (lastScreen));
+			if (pinch != null)
+				pinch.pan (toWorld (screen) - toWorld (lastScreen));
 			lastScreen = screen;
 			return;
 		}
 		lastScreen = screen;
-		if (cancelled) return;
+		if (cancelled)
+			return;
 		Vector3 world = toWorld (screen);
 		List<MouseListener> under = listenersAt (world);
 		foreach (MouseListener l in pressed.ToArray ()) {
-			if (l == null) continue;
+			if (l == null)
+				continue;
 			l.mouseMove (world);
 			bool isOut = !under.Contains (l);
-			if (isOut && outside.Add (l)) l.mouseOut ();
-			else if (!isOut && outside.Remove (l)) l.mouseIn ();
+			if (isOut && outside.Add (l))
+				l.mouseOut ();
+			else if (!isOut && outside.Remove (l))
+				l.mouseIn ();
 		}
 	}
 
@@ -106,9 +117,11 @@ public class InputManager : Singleton<InputManager> {
 		MouseListener[] ups = pressed.ToArray ();
 		pressed.Clear ();
 		foreach (MouseListener l in ups) {
-			if (l == null) continue;
+			if (l == null)
+				continue;
 			l.mouseUp ();
-			if (!cancelled && under.Contains (l)) l.mouseClick ();
+			if (!cancelled && under.Contains (l))
+				l.mouseClick ();
 		}
 		panning = false;
 	}

@@ -4,7 +4,8 @@ using UnityEngine;
 /// Pan and two-finger zoom of the main (orthographic) camera it sits on. The view is kept inside
 /// bg's bounds; it zooms in to half the start size at most and out no further than bg allows (nor
 /// below the start size). topLeft/bottomRight are the view corners in world units. onCameraChange
-/// fires once at Start and whenever position, size or screen size change. enable = false freezes it.
+/// fires once at Start and whenever position, size or screen size change; the holy sword's and the
+/// skills' tap catchers are resized then. enable = false freezes it.
 /// </summary>
 [RequireComponent (typeof (Camera))]
 public class PinchZoom : Singleton<PinchZoom> {
@@ -21,7 +22,8 @@ public class PinchZoom : Singleton<PinchZoom> {
 
 	private Camera thisCamera {
 		get {
-			if (cam == null) cam = GetComponent<Camera> ();
+			if (cam == null)
+				cam = GetComponent<Camera> ();
 			return cam;
 		}
 	}
@@ -46,13 +48,15 @@ public class PinchZoom : Singleton<PinchZoom> {
 		startSize = thisCamera.orthographicSize;
 		clamp ();
 		remember ();
-		if (onCameraChange != null) onCameraChange ();
+		changed ();
 	}
 
 	void Update () {
-		if (!enable) return;
+		if (!enable)
+			return;
 		if (Input.touchCount >= 2) {
-			Vector2 a = Input.GetTouch (0).position, b = Input.GetTouch (1).position;
+			Vector2 a = Input.GetTouch (0).position;
+			Vector2 b = Input.GetTouch (1).position;
 			float dist = (float)System.Math.Sqrt ((a.x - b.x) * (a.x - b.x) + (a.y - b.y) * (a.y - b.y));
 			if (lastPinch > 0f && dist > 0f) {
 				thisCamera.orthographicSize *= lastPinch / dist;
@@ -68,7 +72,8 @@ public class PinchZoom : Singleton<PinchZoom> {
 	/// The pointer moved worldDelta over the map: the view moves the other way so the map follows it.
 	/// </summary>
 	public void pan (Vector3 worldDelta) {
-		if (!enable) return;
+		if (!enable)
+			return;
 		transform.position -= new Vector3 (worldDelta.x, worldDelta.y, 0f);
 		refresh ();
 	}
@@ -78,8 +83,17 @@ public class PinchZoom : Singleton<PinchZoom> {
 		if (transform.position != lastPos || thisCamera.orthographicSize != lastSize
 			|| Screen.width != lastWidth || Screen.height != lastHeight) {
 			remember ();
-			if (onCameraChange != null) onCameraChange ();
+			changed ();
 		}
+	}
+
+	void changed () {
+		if (onCameraChange != null)
+			onCameraChange ();
+		if (Singleton<HolySwordMouseListener>.instance != null)
+			Singleton<HolySwordMouseListener>.instance.updateSize ();
+		if (Singleton<PlayerSkillMouseListener>.instance != null)
+			Singleton<PlayerSkillMouseListener>.instance.updateSize ();
 	}
 
 	void remember () {
@@ -104,15 +118,18 @@ public class PinchZoom : Singleton<PinchZoom> {
 		} else if (startSize > 0f) {
 			size = Mathf.Clamp (size, startSize / 2f, startSize);
 		}
-		if (size != thisCamera.orthographicSize) thisCamera.orthographicSize = size;
-		if (pos != transform.position) transform.position = pos;
+		if (size != thisCamera.orthographicSize)
+			thisCamera.orthographicSize = size;
+		if (pos != transform.position)
+			transform.position = pos;
 	}
 
 	/// <summary>
 	/// Keeps a view half-extent inside the bg half-extent around center; a view wider than bg is centred.
 	/// </summary>
 	static float clampAxis (float v, float center, float bgHalf, float viewHalf) {
-		if (viewHalf >= bgHalf) return center;
+		if (viewHalf >= bgHalf)
+			return center;
 		return Mathf.Clamp (v, center - bgHalf + viewHalf, center + bgHalf - viewHalf);
 	}
 }

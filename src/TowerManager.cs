@@ -3,8 +3,9 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Keeps the player's towers and the adjacency table. A row of adjacencyData (filled by the scene)
-/// joins two elements in either order: same element = fusion, different = hybrid. The tower of
+/// Keeps the player's towers and the adjacency table. A row of adjacencyData (built at Start, its
+/// ammo prefab from Resources prefab/Ammo/NAME) joins two elements in either order: same element =
+/// fusion, different = hybrid, one row for each of the twelve special ammo. The tower of
 /// element1 fires the row's special ammo; for a fusion the tower registered first does. A row with
 /// needSaveKey is used only once PlayerPrefs holds its key above 0.
 /// getStrongElement picks the player's leading element by tower count, summed levels, summed
@@ -23,6 +24,27 @@ public class TowerManager : Singleton<TowerManager>
 
 	public List<TowerBase> towers = new List<TowerBase>();
 	public List<TowerAdjacencyData> adjacencyData = new List<TowerAdjacencyData>();
+
+	void Start()
+	{
+		addAdjacency(Element.FIRE, Element.FIRE, "InfernoStrikeAmmo");
+		addAdjacency(Element.FIRE, Element.ICE, "PyroBlastAmmo");
+		addAdjacency(Element.EARTH, Element.EARTH, "GaiaWrathAmmo");
+		addAdjacency(Element.EARTH, Element.FIRE, "CrimsonRockAmmo");
+		addAdjacency(Element.FORCE, Element.FORCE, "ElementVortexAmmo");
+		addAdjacency(Element.FORCE, Element.GOLD, "ChaosBlowAmmo");
+		addAdjacency(Element.GOLD, Element.GOLD, "PhilosopherStoneAmmo");
+		addAdjacency(Element.GOLD, Element.WOOD, "MegaBombAmmo");
+		addAdjacency(Element.ICE, Element.ICE, "IceLanceAmmo");
+		addAdjacency(Element.ICE, Element.EARTH, "CrystalNovaAmmo");
+		addAdjacency(Element.WOOD, Element.WOOD, "DeadlyIvyAmmo");
+		addAdjacency(Element.WOOD, Element.FORCE, "ThornPathAmmo");
+	}
+
+	void addAdjacency(Element e1, Element e2, string ammoName)
+	{
+		adjacencyData.Add(new TowerAdjacencyData(e1, e2, (GameObject)Resources.Load("prefab/Ammo/" + ammoName), 6f, ammoName, "", false));
+	}
 
 	public List<TowerBase> findTowerInRange(Vector3 pos, float range, TowerBase exclude = null)
 	{

@@ -166,6 +166,35 @@ public class PlayerTests
 		Assert.True(Play.shown("HolySword3 ("));
 	}
 
+	[Fact]
+	public void mapViewZoomsAndPansWithinTheBackgroundAndTheSwordStrikesWhereTapped()
+	{
+		stage(0, waves("1 0 Slime 30 WOOD 0.5 5 15 3 0"));
+		Camera cam = Camera.main;
+		foreach (float[] spread in new[] { new[] { 160f, 360f, 760f, 960f }, new[] { 960f, 200f, 100f }, new[] { 100f, 960f } })
+		{
+			foreach (float d in spread)
+			{
+				Host.setTouches(new Vector2(480f - d / 2f, 320f), new Vector2(480f + d / 2f, 320f));
+				Play.wait(1f / 30f);
+			}
+			Host.setTouches();
+			Play.wait(1f / 30f);
+			Assert.Equal(spread[spread.Length - 1] == 960f ? 160f : 320f, cam.orthographicSize, 2);
+		}
+		Program.pointer("480 320", true);
+		Program.pointer("0 0", true);
+		Program.pointer("0 0", false);
+		Assert.Equal((205f, 151.5f), (cam.transform.position.x, cam.transform.position.y));
+		Play.wait(13f);
+		Assert.True(Play.shown("holySwordButton (50, 60) holySword1"));
+		Play.tap("holySwordButton");
+		Enemy front = enemies[0];
+		Play.tap(at(front.name));
+		Play.wait(0.6f);
+		Assert.Equal(new[] { "HOLYSWORD" }, effects(front));
+	}
+
 	[Theory]
 	[InlineData(1, EnemyClass.NORMAL)]
 	[InlineData(2, EnemyClass.MINIBOSS)]
