@@ -1,4 +1,4 @@
-// The host's part: loads a scene and plays host lines (wait, tap/down/move/up TARGET, touch, screen, pref KEY N) from SCRIPT or stdin.
+// The host's part: loads a scene and plays host lines (wait, tap/down/move/up TARGET, touch, signin, screen, pref KEY N) from SCRIPT or stdin.
 using System;
 using System.IO;
 using System.Linq;
@@ -43,6 +43,7 @@ public static class Program
 				case "down": case "move": pointer(target(w), true); break;
 				case "up": pointer(target(w), false); break;
 				// Two fingers at X1 Y1 and X2 Y2 (screen pixels) for a frame; "touch" alone lifts them.
+				case "signin": ((FacebookManager)UnityEngine.Object.FindObjectOfType(typeof(FacebookManager))).signIn(); break;
 				case "touch": Host.setTouches(w.Length == 5 ? new[] { new Vector2(float.Parse(w[1]), float.Parse(w[2])), new Vector2(float.Parse(w[3]), float.Parse(w[4])) } : new Vector2[0]); Host.step(1f / 30f); break;
 				default: Console.WriteLine("unknown line: " + line); break;
 			}

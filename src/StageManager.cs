@@ -143,7 +143,7 @@ public class StageManager : Singleton<StageManager> {
     }
 
     public void vibrate () {
-        Debug.Log("Vibrate");
+        Handheld.Vibrate();
     }
 
     /// <summary>

@@ -1,8 +1,10 @@
-// Stand-in for the Facebook SDK's FB (no Facebook here): nobody is ever signed in.
+// Stand-in for the Facebook SDK's FB (no Facebook here): signed in once FacebookManager.signIn was called.
 public static class FB
 {
+    internal static bool loggedIn;
+
     public static bool IsLoggedIn
     {
-        get { return false; }
+        get { return loggedIn; }
     }
 }

@@ -27,6 +27,6 @@ public class HighScoreManager : MonoBehaviour
 
     public void shareHighscore(int score, string stageShowName, string bgName, int winStatus)
     {
-        Debug.Log("HighScoreManager: share " + score + " on " + stageShowName + " (not signed in to Facebook; not shared)");
+        Debug.Log("HighScoreManager: share " + score + " on " + stageShowName + (FB.IsLoggedIn ? " (shared)" : " (not signed in to Facebook; not shared)"));
     }
 }

@@ -9,7 +9,7 @@ namespace UnityEngine
 	/// <summary>
 	/// Copies every instance field (private and inherited too, not [NonSerialized]). References to objects inside the copied
 	/// tree point at the copies, other objects are shared; lists and arrays are new; [Serializable] plain classes are copied;
-	/// delegates become null; other collections keep the new component's own initial value.
+	/// delegates become null; other collections and plain classes not [Serializable] keep the new component's own initial value.
 	/// </summary>
 	internal static class Cloner
 	{
@@ -60,10 +60,14 @@ namespace UnityEngine
 			foreach (FieldInfo f in fields(src.GetType()))
 			{
 				object v = f.GetValue(src);
-				if (v is IEnumerable && !(v is string) && !(v is IList)) continue;
+				if (v is IEnumerable && !(v is string) && !(v is IList) || unserialized(v)) continue;
 				f.SetValue(dst, copy(v, m));
 			}
 		}
+
+		/// <summary>An object of a plain class not marked [Serializable]: Unity does not copy it, the copy keeps its own initial value.</summary>
+		static bool unserialized(object v) =>
+			v != null && v.GetType().IsClass && !(v is Object || v is Delegate || v is string || v is IEnumerable) && !v.GetType().IsDefined(typeof(SerializableAttribute), false);
 
 		static object copy(object v, Dictionary<Object, Object> m)
 		{
@@ -90,7 +94,7 @@ namespace UnityEngine
 		static object copyPlain(object v, Dictionary<Object, Object> m)
 		{
 			object n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(v.GetType());
-			foreach (FieldInfo f in fields(v.GetType())) f.SetValue(n, copy(f.GetValue(v), m));
+			foreach (FieldInfo f in fields(v.GetType())) if (!unserialized(f.GetValue(v))) f.SetValue(n, copy(f.GetValue(v), m));
 			return n;
 		}
 	}

@@ -61,7 +61,7 @@ namespace UnityEngine
 			Engine.pendingScene = null; Engine.immediate = false;
 			Physics.colliders.Clear(); Physics.pairs.Clear(); Camera.all.Clear();
 			scenes.Clear(); resources.Clear(); Resources.cache.Clear(); log.Clear();
-			Input.reset(); PlayerPrefs.reset();
+			Input.reset(); PlayerPrefs.reset(); FB.loggedIn = false;
 			Time.time = 0; Engine.clock = 0; Time.deltaTime = 0; _prefabRoot = null;
 			setScreen(960, 640);
 		}

@@ -67,7 +67,7 @@ namespace UnityEngine
 		{
 			var live = new List<(Collider c, Shape s)>();
 			foreach (Collider c in colliders) if (c.live) live.Add((c, c.shape()));
-			var now = new Dictionary<long, (Collider, Collider)>();
+			var now = new Dictionary<long, (Collider a, Collider b)>();
 			for (int i = 0; i < live.Count; i++)
 			{
 				if (!live[i].c.isTrigger) continue;
@@ -80,14 +80,17 @@ namespace UnityEngine
 			}
 			var old = pairs;
 			pairs = now;
-			foreach (var p in now) if (!old.ContainsKey(p.Key)) send(p.Value.Item1, p.Value.Item2, "OnTriggerEnter");
-			foreach (var p in old) if (!now.ContainsKey(p.Key) && p.Value.a.live && p.Value.b.live) send(p.Value.a, p.Value.b, "OnTriggerExit");
+			foreach (var p in new List<KeyValuePair<long, (Collider a, Collider b)>>(now)) if (!old.ContainsKey(p.Key) && !send(p.Value.a, p.Value.b, "OnTriggerEnter")) pairs.Remove(p.Key);
+			foreach (var p in old) if (!now.ContainsKey(p.Key)) send(p.Value.a, p.Value.b, "OnTriggerExit");
 		}
 
-		static void send(Collider a, Collider b, string message)
+		/// <summary>Tells both objects, unless one of them is no longer live (a handler earlier in the pass deactivated it): Unity sends nothing to an inactive object.</summary>
+		static bool send(Collider a, Collider b, string message)
 		{
+			if (!a.live || !b.live) return false;
 			tell(a.gameObject, b, message);
 			tell(b.gameObject, a, message);
+			return true;
 		}
 		static void tell(GameObject g, Collider other, string message)
 		{

@@ -236,7 +236,7 @@ public class PlayerTests
 		Assert.True(Play.shown("replayButton") && Play.shown("exitButton") && Play.shown("fbShareButton"));
 		Play.tap("fbShareButton");
 		Assert.Contains("HighScoreManager: share 8 on Undefined (not signed in to Facebook; not shared)", Host.log);
-		Play.find<FacebookManager>("Managers").onLoadedAllData();
+		Play.find<FacebookManager>("Managers").signIn();
 		Assert.Contains("HighScoreManager: posted 8 for 1-1 (wave 0)", Host.log);
 		Assert.Contains("Leaderboard 1-1: 8", Host.log);
 		Play.tap("replayButton");
