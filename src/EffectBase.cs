@@ -74,7 +74,7 @@ public class EffectBase {
     /// Gives sprite back to the pool.
     /// </summary>
     public void releaseSprite() {
-        if (sprite != null && Singleton<Pool>.instance != null) {
+        if (sprite != null) {
             sprite.releaseToPool();
         }
         sprite = null;

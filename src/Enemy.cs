@@ -101,8 +101,10 @@ public class Enemy : MonoBehaviour, EffectImplementable {
 
     public float enemyClassMultiplier () {
         switch (enemyClass) {
-            case EnemyClass.MINIBOSS: return 2f;
-            case EnemyClass.BOSS: return 3f;
+            case EnemyClass.MINIBOSS:
+                return 2f;
+            case EnemyClass.BOSS:
+                return 3f;
         }
         return 1f;
     }

@@ -48,11 +48,7 @@ public static class Extension
     /// </summary>
     public static void loadSceneClearMem(string scene)
     {
-        Pool pool = Singleton<Pool>.instance;
-        if (pool != null)
-        {
-            pool.clearReleased();
-        }
+        Singleton<Pool>.instance.clearReleased();
         Application.LoadLevel(scene);
     }
 

@@ -9,8 +9,7 @@ using System.Collections.Generic;
 /// life reaches 0 the stage is lost. The summary panels are inactive objects the scene hands in;
 /// goToSummary activates one. playerItemData is made in Awake (CellManager reads it in Start);
 /// onItemDataInitialized is raised on the first Update, after every Start has subscribed.
-/// The high score is kept per stage and difficulty in SaveGameManager ("highScore_STAGE_DIFF");
-/// a won stage adds its gold and crystals to "gold" and "crystal".
+/// The high score is kept per stage and difficulty in SaveGameManager ("highScore_STAGE_DIFF").
 /// </summary>
 public class StageManager : Singleton<StageManager> {
 
@@ -49,12 +48,6 @@ public class StageManager : Singleton<StageManager> {
         get { return _selected; }
         set {
             _selected = value;
-            if (towerChooser == null) {
-                towerChooser = (TowerChooser)FindObjectOfType(typeof(TowerChooser));
-            }
-            if (towerChooser == null) {
-                return;
-            }
             if (value == null) {
                 towerChooser.disable();
             } else {
@@ -96,7 +89,7 @@ public class StageManager : Singleton<StageManager> {
     /// EASY 0.8, NORMAL 1, HARD 1.3, HELL 1.7, times the stage's own multiplier.
     /// </summary>
     public float getDifficultyMultiplier () {
-        return byDifficulty[Mathf.Clamp((int)difficulty, 0, byDifficulty.Length - 1)] * stageDifficultyMultiplier;
+        return byDifficulty[(int)difficulty] * stageDifficultyMultiplier;
     }
 
     /// <summary>
@@ -130,8 +123,6 @@ public class StageManager : Singleton<StageManager> {
         }
         if (status == 1) {
             stageGold = Mathf.RoundToInt(stageGold * playerItemData.goldMultiplier) + goldRunnerGold;
-            save.setInt("gold", save.getInt("gold", 0) + stageGold);
-            save.setInt("crystal", save.getInt("crystal", 0) + dragonCrystal);
         }
         save.save();
 

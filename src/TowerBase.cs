@@ -50,7 +50,7 @@ public class TowerBase : MonoBehaviour, EffectImplementable
 		{
 			if(_ownerCell == null || _ownerCell.tower != gameObject)
 			{
-				foreach(Cell c in Singleton<CellManager>.instance.cells ?? new Cell[0, 0])
+				foreach(Cell c in Singleton<CellManager>.instance.cells)
 				{
 					if(c != null && c.tower == gameObject)
 						_ownerCell = c;

@@ -22,8 +22,8 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = clip != null;
+		/// <summary>No sound on these machines.</summary>
+		public void Play() { }
 		public void PlayDelayed(float delay) => Play();
 	}
 }

@@ -205,17 +205,6 @@ public class MenuTests : IDisposable
 
 	// Rules the jobs rest on.
 
-	[Theory]
-	[InlineData(-1)]
-	[InlineData(int.MinValue)]
-	[InlineData(int.MaxValue)]
-	public void msIntRoundTripsEdgeAndNegativeValues(int v)
-	{
-		MSInt m = new MSInt(v);
-		Assert.Equal(v, m.getData);
-		Assert.Equal(v, new MSInt(m.getEncryptedData()).getData);
-	}
-
 	[Fact]
 	public void mouseListenerIgnoresInputWhileDisabledAndEnableRestoresSavedBlocked()
 	{

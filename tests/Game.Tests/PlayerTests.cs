@@ -243,7 +243,6 @@ public class PlayerTests
 		Play.wait(0.1f);
 		Assert.False(StageManager.instance.isEnded);
 		Assert.False(Play.shown("summaryCircle"));
-		Assert.Equal(100, PlayerPrefs.GetInt("gold"));
 		Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception"));
 	}
 
@@ -258,10 +257,13 @@ public class PlayerTests
 		sm.life = life;
 		sm.stageType = type;
 		sm.goToSummary(1);
-		foreach (string s in new[] { "star1", "star2", "star3" })
-			Play.find<AudioSource>(s).clip = new AudioClip();
-		Play.wait(3f);
-		Assert.Equal(stars, new[] { "star1", "star2", "star3" }.Count(s => Play.find<AudioSource>(s).isPlaying));
+		HashSet<string> shrunkIn = new HashSet<string>();
+		for (int i = 0; i < 60; i++)
+		{
+			Play.wait(0.05f);
+			shrunkIn.UnionWith(new[] { "star1", "star2", "star3" }.Where(s => Play.find<exSprite>(s).scale.x > 1.5f));
+		}
+		Assert.Equal(stars, shrunkIn.Count);
 	}
 
 	[Theory]

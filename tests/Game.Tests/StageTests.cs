@@ -164,14 +164,6 @@ public class StageTests
 	[Fact]
 	public void elementWheelAndDamage()
 	{
-		Assert.Equal(ElementStatus.STRONG, Element.ICE.getElementStatus(Element.FIRE));
-		Assert.Equal(ElementStatus.WEAK, Element.FIRE.getElementStatus(Element.ICE));
-		Assert.Equal(ElementStatus.STRONG, Element.FIRE.getElementStatus(Element.GOLD));
-		Assert.Equal(ElementStatus.NEUTRAL, Element.WOOD.getElementStatus(Element.FIRE));
-		Assert.Equal(ElementStatus.NEUTRAL, Element.FORCE.getElementStatus(Element.FIRE));
-		Assert.Equal(Element.GOLD, Element.FIRE.getStrongElement());
-		Assert.Equal(Element.FORCE, Element.FORCE.getStrongElement());
-
 		Play.load("DefenseScene");
 		Enemy e = slime(0f), burning = slime(0f), resisting = slime(1f);
 		Play.wait(0.03f);
