@@ -90,10 +90,8 @@ public class PinchZoom : Singleton<PinchZoom> {
 	void changed () {
 		if (onCameraChange != null)
 			onCameraChange ();
-		if (Singleton<HolySwordMouseListener>.instance != null)
-			Singleton<HolySwordMouseListener>.instance.updateSize ();
-		if (Singleton<PlayerSkillMouseListener>.instance != null)
-			Singleton<PlayerSkillMouseListener>.instance.updateSize ();
+		Singleton<HolySwordMouseListener>.instance.updateSize ();
+		Singleton<PlayerSkillMouseListener>.instance.updateSize ();
 	}
 
 	void remember () {
