@@ -85,11 +85,14 @@ public class Button : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// onOut stays attached after release and is removed by the next onOut or replaced by onIn.
+	/// Release detaches the out and in handlers too, so moving the pointer afterwards never
+	/// changes the image and the next press attaches them once.
 	/// </summary>
 	void onUp()
 	{
 		mouse.mouseUpFunc -= onUp;
+		mouse.mouseOutFunc -= onOut;
+		mouse.mouseInFunc -= onIn;
 		if(normal != null)
 		{
 			spr.changeSprite(normal.name);

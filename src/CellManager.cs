@@ -66,8 +66,8 @@ public class CellManager : Singleton<CellManager>
         {
             bgTextureHeight = new Dictionary<string, float> ();
             // Each line is "name:height"; parsed once and shared by all instances through the
-            // static field.
-            string[] cells = bgTextureSize.text.Split ('\n');
+            // static field. Empty lines (a trailing newline) are skipped.
+            string[] cells = bgTextureSize.text.Split (new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             foreach(string cell in cells)
             {
                 string[] cellData = cell.Split (':');

@@ -21,9 +21,10 @@ public class MouseListener  : MonoBehaviour {
     bool selfEnabled = true;
     bool tmpBlocked = false;
     public void enable(){
+        // Puts back the blocking state that disable() saved; a listener that was not disabled
+        // keeps its own.
+        if(!selfEnabled) blocked = tmpBlocked;
         selfEnabled = true;
-        // Puts back the blocking state that disable() saved.
-        blocked = tmpBlocked;
     }
     public void disable(){
         // Saves the blocking state so that enable() can restore it.

@@ -29,6 +29,9 @@ public class NewSprite : MonoBehaviour
 	
 	public bool					autoRefresh = true;
 	
+	// The quad's mesh, built once and refilled on each refresh.
+	Mesh mesh;
+	
 	void Start()
 	{
 		if ( _tex )
@@ -46,6 +49,14 @@ public class NewSprite : MonoBehaviour
 			// Called once now so the scale is correct before the first camera change.
 			onCameraChange();
 		}
+	}
+	
+	void OnDestroy()
+	{
+		// A pixel-perfect sprite leaves the camera-change event; at a scene change PinchZoom may
+		// be gone first.
+		if ( pixelPerfect == true && Singleton<PinchZoom>.instance != null )
+			Singleton<PinchZoom>.instance.onCameraChange -= onCameraChange;
 	}
 	
 	void onCameraChange()
@@ -67,8 +78,8 @@ public class NewSprite : MonoBehaviour
 		
 		if (_tex != null)
 		{
-			// A new mesh is built on every refresh.
-			Mesh mesh = new Mesh();
+			if ( mesh == null )
+				mesh = new Mesh();
 			
 			var yw = _tex.width * scaleX;
 			var yh = _tex.height * scaleY;

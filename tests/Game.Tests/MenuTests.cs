@@ -166,6 +166,9 @@ public class MenuTests : IDisposable
 		Assert.Equal(new[] { new Vector3(-64, -32, 0), new Vector3(-64, 32, 0), new Vector3(64, 32, 0), new Vector3(64, -32, 0) }, m.vertices);
 		Assert.Equal(new[] { 0, 1, 2, 0, 2, 3 }, m.triangles);
 		Assert.Equal(new[] { new Vector2(0, 0), new Vector2(0, 1), new Vector2(1, 1), new Vector2(1, 0) }, m.uv);
+		n.scaleX = 4f;
+		Assert.Same(m, g.GetComponent<MeshFilter>().mesh);
+		Assert.Equal(new Vector3(-128, -32, 0), m.vertices[0]);
 		Assert.Same(n.tex, g.renderer.material.mainTexture);
 	}
 
@@ -181,12 +184,12 @@ public class MenuTests : IDisposable
 		MouseListener l = g.GetComponent<MouseListener>();
 		exSprite s = g.GetComponent<exSprite>();
 		List<string> seen = new List<string>();
-		foreach (Action a in new Action[] { () => l.mouseDown(Vector3.zero), l.mouseOut, l.mouseIn, l.mouseUp })
+		foreach (Action a in new Action[] { () => l.mouseDown(Vector3.zero), l.mouseOut, l.mouseIn, l.mouseUp, l.mouseOut, l.mouseIn })
 		{
 			a();
 			seen.Add(s.spriteName + "@" + s.atlas.name);
 		}
-		Assert.Equal(new[] { "playDown@ui2", "play@ui", "playDown@ui2", "play@ui" }, seen);
+		Assert.Equal(new[] { "playDown@ui2", "play@ui", "playDown@ui2", "play@ui", "play@ui", "play@ui" }, seen);
 	}
 
 	[Fact]
@@ -225,6 +228,9 @@ public class MenuTests : IDisposable
 		l.mouseMove(new Vector3(14, 2, 0));
 		l.mouseClick();
 		Assert.Equal((3, new Vector3(4, -3, 0)), (calls, l.diffPos));
+		MouseListener neverDisabled = new GameObject("n").AddComponent<MouseListener>();
+		neverDisabled.setEnable(true);
+		Assert.True(neverDisabled.blocked);
 	}
 
 	[Theory]

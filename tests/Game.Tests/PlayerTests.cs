@@ -171,6 +171,14 @@ public class PlayerTests
 	{
 		stage(0, waves("1 0 Slime 30 WOOD 0.5 5 15 3 0"));
 		Camera cam = Camera.main;
+		GameObject pixelPerfect = new GameObject("pixelPerfect");
+		NewSprite sprite = pixelPerfect.AddComponent<NewSprite>();
+		sprite.pixelPerfect = true;
+		pixelPerfect.AddComponent<UI>();
+		Play.wait(1f / 30f);
+		Object.Destroy(pixelPerfect);
+		Play.wait(1f / 30f);
+		Assert.DoesNotContain(sprite, PinchZoom.instance.onCameraChange.GetInvocationList().Select(d => d.Target));
 		foreach (float[] spread in new[] { new[] { 160f, 360f, 760f, 960f }, new[] { 960f, 200f, 100f }, new[] { 100f, 960f } })
 		{
 			foreach (float d in spread)

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -44,6 +45,12 @@ public class StageTests
 		Assert.Equal(0, sm.life);
 		Assert.True(Play.find<SummaryLose>("SummaryLose").gameObject.activeSelf);
 		Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception"));
+		typeof(CellManager).GetField("bgTextureHeight", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		Host.registerResource("bgSize", new TextAsset(((TextAsset)Resources.Load("bgSize")).text + "\n"));
+		Application.LoadLevel("DefenseScene");
+		Play.wait(0.1f);
+		Assert.Equal(623f / 28f, Play.find<NewSprite>("BG").scaleX, 3);
+		Assert.Equal(2, cm.spawnPoints.Count);
 	}
 
 	[Fact]
