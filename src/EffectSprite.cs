@@ -12,8 +12,7 @@ public class EffectSprite : MonoBehaviour {
         get {
             return _target;
         } set {
-            // The previous target is passed on to setTarget, but only the new target is handled
-            // there.
+            // The previous target is passed on to setTarget, which stops following its layer.
             GameObject oldTarget = _target;
             _target = value;
             setTarget(oldTarget);
@@ -34,6 +33,9 @@ public class EffectSprite : MonoBehaviour {
 
     void setTarget(GameObject old) {
         
+        if (old) {
+            old.GetComponent<LayerAutoSortY>().onLayerChange -= onTargetLayerChange;
+        }
         if (_target) {
             transform.position = _target.transform.position + offset;
             transform.parent = _target.transform;

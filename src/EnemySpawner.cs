@@ -57,13 +57,12 @@ public class EnemySpawner : MonoBehaviour {
                 if(enemyIndex == toSpawn.Count)
                 {
                     isAnimating = false;
+                    // The burst animation plays until the last minion is out.
+                    effectData.animationName = "Walk";
                 }
             }
 
             effectData.movementRatio = 0f;
-            // This overrides the burst animation name as soon as isAnimating is set, during the
-            // same update.
-            effectData.animationName = "Walk";
         }
 
 

@@ -56,7 +56,7 @@ public class HolySwordButton : Singleton<HolySwordButton> {
 	}
 
 	/// <summary>
-	/// Orders by class first, then nearest to currentPos; equal distances never return 0.
+	/// Orders by class first, then nearest to currentPos; equal distances return 0.
 	/// </summary>
 	public static int holySwordSorter (Enemy a, Enemy b) {
 		int result = a.enemyClass.classCompare (b.enemyClass);
@@ -65,7 +65,7 @@ public class HolySwordButton : Singleton<HolySwordButton> {
 		else {
 			var aDist = Vector3.Distance (currentPos, a.transform.position);
 			var bDist = Vector3.Distance (currentPos, b.transform.position);
-			return (aDist > bDist) ? 1 : -1;
+			return aDist.CompareTo (bDist);
 		}
 	}
 

@@ -20,7 +20,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 
     void OnDestroy()
     {
-        _instance = FindObjectsOfType(typeof(T)).Where(arg => arg != _instance) as T;
+        _instance = FindObjectsOfType(typeof(T)).Where(arg => arg != _instance).FirstOrDefault() as T;
     }
 
     /// <summary>

@@ -100,8 +100,8 @@ public class SummaryWin : MonoBehaviour {
 		challengePadHolder				= ((GameObject)Instantiate(highscorePadPrefab)).GetComponent<ChallengePadHolder>();
 		challengePadHolder.gameObject.SetActive(true);
 		challengePadHolder.setLayer("SummaryOverlay");
-		// Without a login the post waits for the Facebook data load; the exit and replay handlers
-		// remove this subscription before leaving.
+		// Without a login the post waits for the Facebook data load; onFBLoggedin, or the exit and
+		// replay handlers before leaving, remove this subscription.
 		if(FB.IsLoggedIn){
 			postHighscore();
 		}
@@ -333,7 +333,8 @@ public class SummaryWin : MonoBehaviour {
 			if(!mute){
 				highScoreImg.audio.Play();
 			}
-			// animTimer is not reset here, so animItem starts from where this step left off.
+			// Reset so animItem counts up from zero.
+			animTimer = 0;
 			state = AnimateState.ITEM;
 		}
 		animTimer += Time.deltaTime;
@@ -376,6 +377,7 @@ public class SummaryWin : MonoBehaviour {
 	}
 	
 	private void onFBLoggedin(){
+		Singleton<FacebookManager>.instance.onLoadedAllData -= onFBLoggedin;
 		// The event can fire after this object is destroyed; the Unity null check stops a post
 		// from a dead screen.
 		if(this != null && enabled){

@@ -41,9 +41,8 @@ public class UpdateApp : MonoBehaviour {
 	IEnumerator waitCheckMD5(WWW wwwData) {
     	yield return wwwData;
 	    if (string.IsNullOrEmpty(wwwData.error)) {
-	        // A reply shorter than two characters makes Substring throw, and isChecking then stays
-	        // true.
-	        if(wwwData.text.Substring(0,2) == "OK"){
+	        // A reply shorter than two characters is not "OK".
+	        if(wwwData.text.StartsWith("OK")){
 				updateStatus.text = "Latest version Ready";
 				newVersion = true;
 			}else{

@@ -21,9 +21,10 @@ public class UpgradeButton : MonoBehaviour {
 	
 	private void refresh(){
 		
-		// At the maximum level the button sprite is hidden, but the click handler stays attached.
+		// At the maximum level the button sprite is hidden and the click handler detached.
 		if(getUpgradedLevel(parameter) == upgradePrice.Count){
 			renderer.enabled = false;
+			GetComponent<MouseListener>().mouseClickFunc = null;
 		}
 		transform.FindChild("upgradeText").GetComponent<exSpriteFont>().text = "Level : "+getUpgradedLevel(parameter);
 		
