@@ -67,11 +67,11 @@ public class CellManager : Singleton<CellManager>
             bgTextureHeight = new Dictionary<string, float> ();
             // Each line is "name:height"; parsed once and shared by all instances through the
             // static field. Empty lines (a trailing newline) are skipped.
-            string[] cells = bgTextureSize.text.Split (new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
-            foreach(string cell in cells)
+            string[] lines = bgTextureSize.text.Split (new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            foreach(string line in lines)
             {
-                string[] cellData = cell.Split (':');
-                bgTextureHeight.Add (cellData [0], Convert.ToSingle (cellData [1]));
+                string[] parts = line.Split (':');
+                bgTextureHeight.Add (parts [0], Convert.ToSingle (parts [1]));
             }
         }
         started = true;
@@ -276,14 +276,14 @@ public class CellManager : Singleton<CellManager>
                     sbyte currentWaveNum = Convert.ToSByte (wave [0]);
                     sbyte spawnPointNum = Convert.ToSByte (wave [1]);
                     string enemyName = wave [2];
-                    short health = Convert.ToInt16 (wave [3]);
+                    short level = Convert.ToInt16 (wave [3]);
                     Element element = (wave[4]).getElement();
                     float timerEachWave = Convert.ToSingle (wave [5]);
                     sbyte num = Convert.ToSByte (wave [6]);
                     sbyte difficultyAvailable = Convert.ToSByte (wave [7]);
-                    short lifeToReduce = Convert.ToInt16 (wave [8]);
+                    short money = Convert.ToInt16 (wave [8]);
 
-                    sbyte level = Convert.ToSByte(wave[9]);
+                    sbyte enemyClass = Convert.ToSByte(wave[9]);
 
                     // Recorded before the difficulty filter, so an enemy skipped at this
                     // difficulty is still released from the pool after its wave.
@@ -317,7 +317,7 @@ public class CellManager : Singleton<CellManager>
                                 spawnPoint [rndSpawnSlot] = new WaveData.SpawnPointData (rndSpawnSlot);
                             }
                             int rndSet = UnityEngine.Random.Range (0, spawnPoint [rndSpawnSlot].enemyData.Count);
-                            // GoldRunner health is twice the highest value in the wave's level
+                            // GoldRunner level is twice the highest value in the wave's level
                             // field; with a highest of 7 it gets 14.
                             WaveData.SpawnPointData.EnemyData goldRunnerData = new WaveData.SpawnPointData.EnemyData ("GoldRunner", 
                                 (short)(highestLevel * 2), 
@@ -362,7 +362,7 @@ public class CellManager : Singleton<CellManager>
                                 if (!spawnPoint.ContainsKey (rndSpawnSlot)) {
                                     spawnPoint [rndSpawnSlot] = new WaveData.SpawnPointData (rndSpawnSlot);
                                 }
-                                WaveData.SpawnPointData.EnemyData goldRunnerData = new WaveData.SpawnPointData.EnemyData ("Dragon", 
+                                WaveData.SpawnPointData.EnemyData dragonData = new WaveData.SpawnPointData.EnemyData ("Dragon", 
                                     (short)(highestLevel * 1.3f), 
                                     highestLevel, 
                                     1, 
@@ -370,7 +370,7 @@ public class CellManager : Singleton<CellManager>
                                     Element.FORCE, 
                                     EnemyClass.BOSS, 0);
                                 
-                                spawnPoint [rndSpawnSlot].enemyData.Insert (UnityEngine.Random.Range (0, spawnPoint [rndSpawnSlot].enemyData.Count), goldRunnerData);
+                                spawnPoint [rndSpawnSlot].enemyData.Insert (UnityEngine.Random.Range (0, spawnPoint [rndSpawnSlot].enemyData.Count), dragonData);
 
                                 toReleaseList ["Dragon"] = currentWaveNum;
                             }
@@ -397,9 +397,9 @@ public class CellManager : Singleton<CellManager>
                         spawnPoint [spawnPointNum] = new WaveData.SpawnPointData (spawnPointNum);
                     }
 
-                    // Passed as the release wave; ManaRunner always gets 0, others level + 1.
-                    sbyte releaseNumWave = enemyName == "ManaRunner" ? (sbyte)0 : (sbyte)(level + 1);
-                    spawnPoint [spawnPointNum].enemyData.Add (new WaveData.SpawnPointData.EnemyData (enemyName, health, lifeToReduce, num, timerEachWave, element, (EnemyClass)level, releaseNumWave));
+                    // Lives lost at the end point; ManaRunner always takes 0, others class + 1.
+                    sbyte lifeToReduce = enemyName == "ManaRunner" ? (sbyte)0 : (sbyte)(enemyClass + 1);
+                    spawnPoint [spawnPointNum].enemyData.Add (new WaveData.SpawnPointData.EnemyData (enemyName, level, money, num, timerEachWave, element, (EnemyClass)enemyClass, lifeToReduce));
                 }
             }
 
@@ -413,11 +413,11 @@ public class CellManager : Singleton<CellManager>
 
             // Inverts the name→last wave map into wave→names, so each enemy prefab is listed only
             // under the last wave that uses it.
-            foreach (var key in toReleaseList){
-                if (!toRelease.ContainsKey (key.Value)) {
-                    toRelease [key.Value] = new List<string> ();
+            foreach (var entry in toReleaseList){
+                if (!toRelease.ContainsKey (entry.Value)) {
+                    toRelease [entry.Value] = new List<string> ();
                 }
-                toRelease [key.Value].Add (key.Key);
+                toRelease [entry.Value].Add (entry.Key);
             }
         }
 
@@ -550,9 +550,9 @@ public class CellManager : Singleton<CellManager>
         bool pathFound = true;
         foreach (Cell cell in cells) {
             if (movable (cell)) {
-                bool isStartpoint = cell.type == CellType.ENDPOINT;
+                bool isEndpoint = cell.type == CellType.ENDPOINT;
                 Cell nextCell = getNextCell(cell, tmpCellsWeight);
-                if ((!isStartpoint) && nextCell == null) {
+                if ((!isEndpoint) && nextCell == null) {
                     pathFound = false;
                     break;
                 }
@@ -567,8 +567,7 @@ public class CellManager : Singleton<CellManager>
     /// </summary>
     public void buildPath(){
         Dictionary<Cell, CellWeight> tmpCellsWeight;
-        var result = tryPath (out tmpCellsWeight);
-        if (result) {
+        if (tryPath (out tmpCellsWeight)) {
             cellsWeight = tmpCellsWeight;
         }
 
@@ -660,7 +659,7 @@ public class CellManager : Singleton<CellManager>
                 }
                 else
                 {
-                    waveRestText.text = string.Format(Extension.fromStringTable("main.waveStart"), (int)Mathf.CeilToInt(waveRemainTimer));
+                    waveRestText.text = string.Format(Extension.fromStringTable("main.waveStart"), Mathf.CeilToInt(waveRemainTimer));
                 }
             }
             else
