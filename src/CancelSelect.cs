@@ -6,9 +6,9 @@ using UnityEngine;
 public class CancelSelect : MonoBehaviour {
 	private static MouseListener.basicMouseFunc dm;
 	void Start(){
-		MouseListener flistenerComponent = GetComponent<MouseListener> ();
+		MouseListener listener = GetComponent<MouseListener> ();
 		// Adds to the listener's click handlers; Start assumes a MouseListener exists here.
-		flistenerComponent.mouseClickFunc += () => {
+		listener.mouseClickFunc += () => {
 			// Clearing only happens when something is selected.
 			if (Singleton<StageManager>.instance.selected != null) {
 				Singleton<StageManager>.instance.selected = null;

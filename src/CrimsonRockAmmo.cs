@@ -22,8 +22,7 @@ public class CrimsonRockAmmo : SpecialAmmoBase {
 		// Chance drops with resistance, for example chance 0.5, resistance 0.4, multiplier 1 gives
 		// 0.3; only survivors are rolled.
 		if (e.hp > 0 && UnityEngine.Random.Range (0.0f, 1.0f) < stunChance - stunChance * e.currentResistance * Extension.getElementMultiplierInverse (e.element, Element.EARTH)) {
-			var stun = new StunEffect (stunTime, 2);
-			e.applyEffect (stun);
+			e.applyEffect (new StunEffect (stunTime, 2));
 		}
 	}
 
