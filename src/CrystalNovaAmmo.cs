@@ -17,8 +17,7 @@ public class CrystalNovaAmmo : SpecialAmmoBase {
 		e.applyDamage (damage, Element.ICE, false);
 		// Freeze chance shrinks with resistance and element multiplier; dead enemies are skipped.
 		if (e.hp > 0 && UnityEngine.Random.Range (0.0f, 1.0f) < freezeChance - freezeChance * e.currentResistance * Extension.getElementMultiplierInverse (e.element, Element.ICE)) {
-			var freeze = new FreezeEffect (freezeTime, freezePercent, 2);
-			e.applyEffect (freeze);
+			e.applyEffect (new FreezeEffect (freezeTime, freezePercent, 2));
 		}
 
 	}

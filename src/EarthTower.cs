@@ -18,9 +18,9 @@ public class EarthTower : TowerBase {
 	}
 
 	protected override GameObject[] fire (int numAmmo = 1) {
-		var spr = base.fire (numAmmo);
-		if (spr != null) {
-			var ammo = spr [0];
+		var ammos = base.fire (numAmmo);
+		if (ammos != null) {
+			var ammo = ammos [0];
 			var ammoMove = ammo.GetComponent<NoMoveAmmoMovement> ();
 			// NoMoveAmmoMovement stays where spawned and covers the tower's collider radius.
 			ammoMove.targetPos = ammo.transform.position;
@@ -31,7 +31,7 @@ public class EarthTower : TowerBase {
 				earth.stunChance = stunChance * itemData.effectMultiplier;
 				earth.stunTime = 3f;
 			}
-			return spr;
+			return ammos;
 		}
 
 		return null;
@@ -40,10 +40,10 @@ public class EarthTower : TowerBase {
 	protected override void fireSpecial (SpecialAmmoTimer timer) {
 		if (timer.ammoName == "GaiaWrathAmmo") {
 			Singleton<GameCenterManager>.instance.processProgress ("doppelAnger", 1);
-			var spr = fireSpecial (timer, 1);
-			if (spr != null) {
-				for (var i=0; i<spr.Length; i++) {
-					var ammo = spr [i];
+			var ammos = fireSpecial (timer, 1);
+			if (ammos != null) {
+				for (var i=0; i<ammos.Length; i++) {
+					var ammo = ammos [i];
 					var ammoMove = ammo.GetComponent<NoMoveAmmoMovement> ();
 					// Gaia Wrath uses a fixed 200 radius instead of the tower's.
 					ammoMove.radius = 200f;
@@ -51,11 +51,11 @@ public class EarthTower : TowerBase {
 			}
 		} else if (timer.ammoName == "CrimsonRockAmmo") {
 			Singleton<GameCenterManager>.instance.processProgress ("apocalypse", 1);
-			var spr = fireSpecial (timer, 4);
-			if (spr != null) {
+			var ammos = fireSpecial (timer, 4);
+			if (ammos != null) {
 				var pos = transform.position;
-				for (var i=0; i<spr.Length; i++) {
-					var ammo = spr [i];
+				for (var i=0; i<ammos.Length; i++) {
+					var ammo = ammos [i];
 					var areaMove = ammo.GetComponent<AreaAmmoMovement> ();
 					// Four rocks land within 200 units on the flat plane and start 1500 above the
 					// target so they fall.

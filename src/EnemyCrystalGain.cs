@@ -13,7 +13,7 @@ public class EnemyCrystalGain : MonoBehaviour {
                 int gain = 1;
                 // Each further crystal needs a fresh roll under a chance halved each time, e.g.
                 // chance 0.5 gives one extra with probability one half.
-                for (float remainingCrystal = StageManager.instance.playerItemData.crystalChance; UnityEngine.Random.Range(0f, 1f) < remainingCrystal || gain > 999; gain++, remainingCrystal /= 2f) { }
+                for (float chance = StageManager.instance.playerItemData.crystalChance; UnityEngine.Random.Range(0f, 1f) < chance || gain > 999; gain++, chance /= 2f) { }
                 StageManager.instance.dragonCrystal += gain;
 
                 GameObject go = StageManager.instance.gainItemPrefab.requestFromPool();

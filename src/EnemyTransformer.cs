@@ -15,9 +15,9 @@ public class EnemyTransformer : MonoBehaviour {
     TimerEventData timerData;
 	// Use this for initialization
 	void Start () {
-        var data = GetComponent<Enemy>();
-        data.updateEnemyPlugin += new Enemy.UpdateEnemyPlugin(HandleupdateEnemyPlugin);
-        data.onRemove += HandleEonRemove;
+        var enemy = GetComponent<Enemy>();
+        enemy.updateEnemyPlugin += new Enemy.UpdateEnemyPlugin(HandleupdateEnemyPlugin);
+        enemy.onRemove += HandleEonRemove;
 	}
 
     

@@ -73,8 +73,7 @@ public class FireTower : TowerBase
 					movement.targetPos = dir * 70f * (i + 1) + currentPos;
 					// Nearer ammo get a larger afterTime: with four ammos the values run 5, 4, 3,
 					// 2.
-					int afterTime = ammos.Length - i + 1;
-					movement.afterTime = afterTime;
+					movement.afterTime = ammos.Length - i + 1;
 					movement.isRotateImage = false;
 				}
 			}

@@ -23,8 +23,7 @@ public class GaiaWrathAmmo : SpecialAmmoBase {
 		e.applyDamage (damage, Element.EARTH, false);
 		// Stun chance is reduced by resistance; only enemies left alive are rolled.
 		if (e.hp > 0 && UnityEngine.Random.Range (0.0f, 1.0f) < stunChance - stunChance * e.currentResistance * Extension.getElementMultiplierInverse (e.element, Element.EARTH)) {
-			var stun = new StunEffect (stunTime, 1);
-			e.applyEffect (stun);
+			e.applyEffect (new StunEffect (stunTime, 1));
 		}
 	}
 
