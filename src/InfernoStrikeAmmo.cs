@@ -33,8 +33,7 @@ public class InfernoStrikeAmmo : SpecialAmmoBase {
 		e.applyDamage (damage, Element.FIRE, false);
 		// Burn chance reduced by resistance and element multiplier; only survivors are rolled.
 		if (e.hp > 0 && UnityEngine.Random.Range (0.0f, 1.0f) < burnChance - burnChance * e.currentResistance * Extension.getElementMultiplierInverse (e.element, Element.FIRE)) {
-			var burn = new BurnEffect (burnDamagePerSec, burnDuration, 2);
-			e.applyEffect (burn);
+			e.applyEffect (new BurnEffect (burnDamagePerSec, burnDuration, 2));
 		}
 	}
 

@@ -15,12 +15,10 @@ public class MegaBombAmmo : SpecialAmmoBase {
 		e.applyDamage (damage, Element.GOLD, false);
 		// Uses <= with no resistance reduction, unlike the elemental ammo.
 		if (e.hp > 0 && UnityEngine.Random.Range (0.0f, 1.0f) <= doubleMoneyChance) {
-			var doubleMoney = new DoubleMoneyEffect (10f, 1);
-			e.applyEffect (doubleMoney);
+			e.applyEffect (new DoubleMoneyEffect (10f, 1));
 		}
 		// Applied even to enemies killed by the hit above.
-		var effect = new MegaBombEffect (0.3f, damage);
-		e.applyEffect (effect);
+		e.applyEffect (new MegaBombEffect (0.3f, damage));
 	}
 
 	protected override void addTarget (GameObject collide, GameObject target) {

@@ -19,8 +19,7 @@ public class PyroBlastAmmo : SpecialAmmoBase {
 		// Burn chance 0.5 reduced by resistance, for example resistance 0.2 and multiplier 1 gives
 		// 0.4.
 		if (e.hp > 0 && UnityEngine.Random.Range (0.0f, 1.0f) < burnChance - burnChance * e.currentResistance * Extension.getElementMultiplierInverse (e.element, Element.FIRE)) {
-			var burn = new BurnEffect (burnDamagePerSec, burnDuration, 1);
-			e.applyEffect (burn);
+			e.applyEffect (new BurnEffect (burnDamagePerSec, burnDuration, 1));
 		}
 	}
 
