@@ -22,8 +22,8 @@ public class LayerAutoSortY : MonoBehaviour {
 	/// </summary>
 	public void updateLayer()
 	{
-		float max = Singleton<PinchZoom>.instance.topLeft.y - Singleton<PinchZoom>.instance.bottomRight.y;
-		float layerBias = thisTransform.position.y / max;
+		float viewHeight = Singleton<PinchZoom>.instance.topLeft.y - Singleton<PinchZoom>.instance.bottomRight.y;
+		float layerBias = thisTransform.position.y / viewHeight;
 		layer.bias = layerBias + bias;
 		layer.dirty = true;
 		

@@ -81,16 +81,16 @@ public class NewSprite : MonoBehaviour
 			if ( mesh == null )
 				mesh = new Mesh();
 			
-			var yw = _tex.width * scaleX;
-			var yh = _tex.height * scaleY;
+			var w = _tex.width * scaleX;
+			var h = _tex.height * scaleY;
 						
 			var vertices = new Vector3[4];
 				// The quad is centred on the origin. A 64x32 texture at scale 1 spans -32..32 by
 				// -16..16.
-				vertices[0].Set( -yw/2f, -yh/2f, 0.0f );
-				vertices[1].Set( -yw/2f, yh/2f, 0.0f );
-				vertices[2].Set( yw/2f, yh/2f, 0.0f );
-				vertices[3].Set( yw/2f, -yh/2f, 0.0f ); 
+				vertices[0].Set( -w/2f, -h/2f, 0.0f );
+				vertices[1].Set( -w/2f, h/2f, 0.0f );
+				vertices[2].Set( w/2f, h/2f, 0.0f );
+				vertices[3].Set( w/2f, -h/2f, 0.0f ); 
 			
 			mesh.vertices = vertices;
 			

@@ -11,7 +11,7 @@ public class PlayerFrogCurse : EffectBase {
     }
 
     public override void effectUpdate(ref EffectData e) {
-        // Counts down by scaled time. Because timerRatio is zeroed further down, the next effect
+        // Counts up by scaled time. Because timerRatio is zeroed further down, the next effect
         // in the same pass sees a ratio of 0.
         timer += Time.deltaTime * Singleton<StageManager>.instance.gameSpeed * e.timerRatio;
 

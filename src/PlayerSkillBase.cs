@@ -59,8 +59,8 @@ public class PlayerSkillBase : MonoBehaviour {
 		{ 
 			target = transform.FindChild("target").gameObject;
 			// The sprite scale follows the collider radius, e.g. radius 50 gives 50/100*2 = 1.
-			float targetRadius = target.GetComponent<SphereCollider>().radius/100f * 2;
-			target.GetComponent<exSprite>().scale = new Vector2(targetRadius , targetRadius);
+			float targetScale = target.GetComponent<SphereCollider>().radius/100f * 2;
+			target.GetComponent<exSprite>().scale = new Vector2(targetScale , targetScale);
 			target.renderer.enabled = false;
 		}
 		

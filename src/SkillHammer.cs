@@ -18,13 +18,13 @@ public class SkillHammer : PlayerSkillBase {
 	
 	public override void applySkill ()
 	{
-		GameObject a = hammerPrefab.requestFromPool(1);
-		a.transform.position = target.transform.position + offset;
+		GameObject ammo = hammerPrefab.requestFromPool(1);
+		ammo.transform.position = target.transform.position + offset;
 		// The ammo takes the aiming circle's radius, so the stunned area matches the area shown
 		// while aiming.
-		a.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
-		a.GetComponent<Layer> ().dirty = true;
-		a.GetComponent<exSpriteAnimation> ().PlayDefault ();
+		ammo.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
+		ammo.GetComponent<Layer> ().dirty = true;
+		ammo.GetComponent<exSpriteAnimation> ().PlayDefault ();
 		skillUsed();
 	}
 }

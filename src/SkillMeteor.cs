@@ -16,11 +16,11 @@ public class SkillMeteor : PlayerSkillBase {
 	
 	public override void applySkill ()
 	{
-		GameObject a = meteorPrefab.requestFromPool(1);
+		GameObject ammo = meteorPrefab.requestFromPool(1);
 
-		a.GetComponent<SkillMeteorAmmo> ().targetPos = target.transform.position;
+		ammo.GetComponent<SkillMeteorAmmo> ().targetPos = target.transform.position;
 		// Uses the aiming circle's radius as the impact area.
-		a.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
+		ammo.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
 		skillUsed();
 	}
 }

@@ -16,12 +16,12 @@ public class SkillTrapBomb : PlayerSkillBase {
 	
 	public override void applySkill ()
 	{
-		GameObject a = bombPrefab.requestFromPool(1);
-		a.transform.position = target.transform.position;
+		GameObject ammo = bombPrefab.requestFromPool(1);
+		ammo.transform.position = target.transform.position;
 		// Uses the aiming circle's radius as the trap area.
-		a.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
-		a.GetComponent<Layer> ().dirty = true;
-		a.GetComponent<exSpriteAnimation> ().PlayDefault ();
+		ammo.GetComponent<SphereCollider> ().radius = target.GetComponent<SphereCollider> ().radius;
+		ammo.GetComponent<Layer> ().dirty = true;
+		ammo.GetComponent<exSpriteAnimation> ().PlayDefault ();
 		skillUsed();
 	}
 }
