@@ -48,8 +48,7 @@ public class SpriteManager : Singleton<SpriteManager>
 					{
 						throw new SpriteDuplicateException(e.name, atlas.name, SpriteManager.spriteInfo[e.name].atlas.name);
 					}
-					SpriteInfo s = new SpriteInfo(atlas, atlas.GetIndexByName(e.name));
-					SpriteManager.spriteInfo[e.name] = s;
+					SpriteManager.spriteInfo[e.name] = new SpriteInfo(atlas, atlas.GetIndexByName(e.name));
 				}
 			}
 		}

@@ -418,9 +418,8 @@ public class SummaryWin : MonoBehaviour {
 		// Short wait after the buttons appear before stopping the recording.
 		yield return new WaitForSeconds(0.2f);
 		string lStageName	= Singleton<SceneParameter>.instance.getString("stageShowName","Undefined");
-		bool recorded = Everyplay.SharedInstance.IsRecording();
 		
-		if (recorded) {
+		if (Everyplay.SharedInstance.IsRecording()) {
 	      	Everyplay.SharedInstance.StopRecording();
 			Everyplay.SharedInstance.SetMetadata ("Stage Name", lStageName);
 			Everyplay.SharedInstance.SetMetadata ("Score", highScore);

@@ -33,8 +33,7 @@ public class ThornPathAmmo : SpecialAmmoBase {
 		e.applyDamage (damage, Element.WOOD, false);
 		// Poison chance is reduced by resistance and element; only survivors are rolled.
 		if (e.hp > 0 && UnityEngine.Random.Range (0.0f, 1.0f) < poisonChance - poisonChance * e.currentResistance * Extension.getElementMultiplierInverse (e.element, Element.WOOD)) {
-			var poison = new PoisonEffect (poisonDamagePerSec, poisonDuration, 1);
-			e.applyEffect (poison);
+			e.applyEffect (new PoisonEffect (poisonDamagePerSec, poisonDuration, 1));
 		}
 	}
 

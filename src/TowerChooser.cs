@@ -77,8 +77,7 @@ using System;
 				towerChooserItem.transform.RotateAround(thisTransform.position, 
 													Vector3.forward, angle);
 				
-				Vector3 diff = towerChooserItem.transform.position - transform.position;
-				chooserPos.Add(diff);
+				chooserPos.Add(towerChooserItem.transform.position - transform.position);
 				
 				// Resets the rotation left by RotateAround so the icons stay upright.
 				towerChooserItem.transform.eulerAngles = new Vector3(0f, 0f, 0f);

@@ -30,7 +30,7 @@ public class TowerIceFrostEffect : EffectBase {
 
     void onCellClick(Cell c, ref bool isClickable) {
         if (c == thisCell) {
-            timer += 0.3f * Singleton<StageManager>.instance.gameSpeed;
+            timer += Constant.DELAY_REDUCE_PER_TAP * Singleton<StageManager>.instance.gameSpeed;
             isClickable = false;
         }
     }

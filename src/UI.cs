@@ -96,8 +96,8 @@ public class UI : MonoBehaviour {
 
 
         // Scale against the 960×640 reference, e.g. a 1920×1280 screen gives 2 on both axes.
-        scaleY = Screen.height / 640f;
-        scaleX = Screen.width / 960f;
+        scaleY = Screen.height / (float)defaultScreenHeight;
+        scaleX = Screen.width / (float)defaultScreenWidth;
         // Only the first present component is scaled: exSprite, then NewSprite, then font.
         if (spr != null && autoScale){
             spr.scale = new Vector2(scaleX * baseScaleX, scaleY * baseScaleY);

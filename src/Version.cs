@@ -13,9 +13,9 @@ public class Version : MonoBehaviour
 		// Use this for initialization
 		void Start ()
 		{
-				string previousVersion = Extension.fromStringTable ("mainmenu.version");
+				string versionFormat = Extension.fromStringTable ("mainmenu.version");
 				// The table text is a format string; its {0} receives "1.2.1".
-				string newVersion = string.Format(previousVersion, majorVersion + "." + minorVersion);
+				string newVersion = string.Format(versionFormat, majorVersion + "." + minorVersion);
 				if (showBuildNumber) {
 						// versionText must be assigned when showBuildNumber is set.
 						newVersion += "." + versionText.text;
