@@ -264,8 +264,7 @@ public class Enemy : MonoBehaviour, EffectImplementable {
         sm.money += gain;
         sm.gameScore += score;
         if (gain >= 1f && sm.gainItemPrefab != null) {
-            GameObject go = sm.gainItemPrefab.requestFromPool();
-            go.GetComponent<GamePlayGain>().setData(Mathf.RoundToInt(gain), transform.position, GamePlayGain.GAIN_TYPE.GOLD);
+            sm.gainItemPrefab.requestFromPool().GetComponent<GamePlayGain>().setData(Mathf.RoundToInt(gain), transform.position, GamePlayGain.GAIN_TYPE.GOLD);
         }
         remove();
     }
