@@ -42,8 +42,8 @@ public static class Program
 				case "tap": if (pointer(target(w), true)) pointer(target(w), false); break;
 				case "down": case "move": pointer(target(w), true); break;
 				case "up": pointer(target(w), false); break;
-				// Two fingers at X1 Y1 and X2 Y2 (screen pixels) for a frame; "touch" alone lifts them.
 				case "signin": ((FacebookManager)UnityEngine.Object.FindObjectOfType(typeof(FacebookManager))).signIn(); break;
+				// Two fingers at X1 Y1 and X2 Y2 (screen pixels) for a frame; "touch" alone lifts them.
 				case "touch": Host.setTouches(w.Length == 5 ? new[] { new Vector2(float.Parse(w[1]), float.Parse(w[2])), new Vector2(float.Parse(w[3]), float.Parse(w[4])) } : new Vector2[0]); Host.step(1f / 30f); break;
 				default: Console.WriteLine("unknown line: " + line); break;
 			}

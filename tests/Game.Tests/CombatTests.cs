@@ -1,4 +1,4 @@
-// Jobs 4 (neighbouring towers combine) and 5 (enemy abilities), then the effect, timer and pool rules they rest on.
+// Neighbouring towers combine and enemy abilities, then the effect, timer and pool rules they rest on.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

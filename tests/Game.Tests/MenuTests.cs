@@ -1,4 +1,4 @@
-// Jobs 11–15: upgrades, main menu, shop items, screen layout, MSInt; then the rules they rest on.
+// Upgrades, main menu, shop items, screen layout, MSInt; then the rules they rest on.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -206,7 +206,7 @@ public class MenuTests : IDisposable
 			new int[] { a + new MSInt(6), a + 100, a - 34, a - new MSInt(1300), -a, a * new MSInt(-2) });
 	}
 
-	// Rules the jobs rest on.
+	// Rules the tests above rest on.
 
 	[Fact]
 	public void mouseListenerIgnoresInputWhileDisabledAndEnableRestoresSavedBlocked()
