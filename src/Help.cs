@@ -79,7 +79,7 @@ public class Help : MonoBehaviour {
 		
 		if(refreshTutorial)
 		{
-			Tutorial.nt.refresh(allTextures[currentPage - 1].name, 
+			Tutorial.instance.refresh(allTextures[currentPage - 1].name, 
 				transform, tutorialSpr.scaleX, tutorialSpr.scaleY, true);
 		}
 	}

@@ -45,7 +45,7 @@ public class MSInt
 		
 		// A fresh random pair is drawn on every store, so the same value is laid out differently
 		// in memory each time.
-		d64.pair = (int)randomizer.Next( r1, r2 );
+		d64.pair = randomizer.Next( r1, r2 );
 		// Only the difference matters: getData subtracts the pair again and recovers d.
 		d64.data = d + d64.pair;
 	}

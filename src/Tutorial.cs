@@ -5,7 +5,7 @@ using UnityEngine;
 /// writes a log line naming it (Help already shows the page texture itself).
 /// </summary>
 public class Tutorial {
-	public static Tutorial nt = new Tutorial ();
+	public static Tutorial instance = new Tutorial ();
 
 	public void refresh (string page, Transform parent, float scaleX, float scaleY, bool show) {
 		if (show) {
